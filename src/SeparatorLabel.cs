@@ -1,0 +1,161 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Text;
+using System.Drawing.Drawing2D;
+using System.ComponentModel;
+
+namespace DockingFrames {
+    /// <summary>
+    /// Label component that underlines it's text.
+    /// This can be used as header separator label.
+    /// </summary>
+    [System.ComponentModel.ToolboxItem(true)]
+	public class SeparatorLabel:Control {
+        /// <summary>
+        /// TopLeft is the initial value here, while the DefaultValue on TextAlignment says
+        /// MiddleLeft.
+        /// </summary>
+        private ContentAlignment _align = ContentAlignment.TopLeft;
+
+        /// <summary>
+        /// Create a SeparatorLabel instance
+        /// </summary>
+        public SeparatorLabel() {
+            SetStyle(ControlStyles.UserPaint | 
+                     ControlStyles.ResizeRedraw | 
+                     ControlStyles.SupportsTransparentBackColor|
+                     ControlStyles.AllPaintingInWmPaint |
+                     ControlStyles.DoubleBuffer, true);
+            BackColor = Color.Transparent;
+            // This font is 8.5 points, while the DefaultValue on Font says 8.25 points.
+            Font = new Font("MS Sans Serif", 8.5f, FontStyle.Bold);
+        }
+
+        private StringFormat GetStringFormat() {
+            StringFormat fmt = new StringFormat();
+            fmt.Trimming = StringTrimming.EllipsisCharacter;
+            int align = (int)_align;
+
+            // The low nibble of ContentAlignment holds the top row, the next the middle row, the
+            // next the bottom row; v is the row index. Example: MiddleCenter is 0x20, so v is 1
+            // (Center) and 0x20 >> 3 gives 4.
+            int v = (align & 0x0F) != 0 ? 0 : ((align & 0xF0) != 0 ? 1 : 2);
+
+            // Shifting by v*4+1 maps the left, center and right bits of the row (1, 2, 4) to 0, 1
+            // and 2, the values of StringAlignment Near, Center and Far.
+            fmt.Alignment = (StringAlignment)(align >> (v * 4 + 1));
+            fmt.LineAlignment = (StringAlignment)v;
+
+            return fmt;
+        }
+
+        private RectangleF GetStringBounds(Graphics gr, StringFormat fmt) {
+			// The text is wrapped in bar characters so that leading and trailing spaces are
+			// measured too; a null Text is measured as a single space.
+			string s = "|" + (Text == null ? " " : Text) + "|";
+			RectangleF boundsT = RectangleF.Empty;
+
+			using (StringFormat trimfmt = new StringFormat(fmt)) {
+				trimfmt.SetMeasurableCharacterRanges(new CharacterRange[] { new CharacterRange(0, s.Length)});
+				// The layout box is inset by one pixel on each side, so the measured bounds sit
+				// inside the control's border.
+				boundsT = gr.MeasureCharacterRanges(s, Font, (RectangleF)Rectangle.Inflate(ClientRectangle, -1, -1), trimfmt)[0].GetBounds(gr);
+			}
+
+			return boundsT;
+		}
+
+        /// <summary>
+        /// Paints this label
+        /// </summary>
+        /// <param name="e">PaintEventArgs that contains the painting graphics to draw on</param>
+        protected override void OnPaint(PaintEventArgs e) {
+            base.OnPaint(e);
+            using (StringFormat fmt = GetStringFormat()) {
+				using (SolidBrush br = new SolidBrush(ForeColor)) {
+					e.Graphics.DrawString(Text, Font, br, ClientRectangle, fmt);
+				}
+
+				RectangleF boundsT = GetStringBounds(e.Graphics, fmt);
+
+				float ypos;
+				switch (fmt.LineAlignment) {
+					case StringAlignment.Far:
+						ypos = boundsT.Y;
+						e.Graphics.DrawLine(SystemPens.ControlDark, 0, ypos, Width, ypos);
+						break;
+					case StringAlignment.Center:
+						// With centered rows the line runs through the middle of the text and
+						// stops one pixel short of either side, leaving the text itself clear.
+						ypos = boundsT.Y + boundsT.Height / 2;
+						
+						// Left-aligned text gets no segment on its left and right-aligned text
+						// none on its right, since there is no room there.
+						if(fmt.Alignment != StringAlignment.Near)
+							e.Graphics.DrawLine(SystemPens.ControlDark, 0, ypos, boundsT.X - 1, ypos);
+
+						if(fmt.Alignment != StringAlignment.Far)
+							e.Graphics.DrawLine(SystemPens.ControlDark, Width, ypos, boundsT.Right + 1, ypos);
+						
+						break;
+					default:
+						ypos = boundsT.Bottom;
+						e.Graphics.DrawLine(SystemPens.ControlDark, 0, ypos, Width, ypos);
+						break;
+				}
+			}
+        }
+
+        /// <summary>
+        /// Refresh the control
+        /// </summary>
+        /// <param name="e">Event parameters</param>
+        protected override void OnTextChanged(EventArgs e) {
+            base.OnTextChanged(e);
+            Refresh();
+        }
+
+        /// <summary>
+        /// Get or set the ContentAlignment
+        /// </summary>
+        [DefaultValue(typeof(ContentAlignment), "MiddleLeft")]
+        public ContentAlignment TextAlignment {
+            get {
+                return _align;
+            }
+            set {
+                if (value == _align)
+                    return;
+                _align = value;
+                Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Get or set the backgound color
+        /// </summary>
+        [DefaultValue(typeof(Color), "Transparent")]
+        public override Color BackColor {
+            get {
+                return base.BackColor;
+            }
+            set {
+                base.BackColor = value;
+            }
+        }
+
+        /// <summary>
+        /// Get or set the font
+        /// </summary>
+        [DefaultValue(typeof(Font), "MS Sans Serif, 8.25pt, Bold")]
+        public override Font Font {
+            get {
+                return base.Font;
+            }
+            set {
+                base.Font = value;
+            }
+        }
+    }
+}
