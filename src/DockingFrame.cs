@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using DockingFrames.Themes;
 namespace DockingFrames {
 	/// <summary>
 	/// represents a frame that can be docked

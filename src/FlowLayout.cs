@@ -83,8 +83,8 @@ namespace DockingFrames
                     {
                         if (controls[i].Visible)
                         {
-                            controls[i].SetOverflown(false);
-                            controls[i].SetBounds(new Rectangle(loc, preferredSizes[i]));
+                            ((IToolBarControl)controls[i]).SetOverflown(false);
+                            ((IToolBarControl)controls[i]).SetBounds(new Rectangle(loc, preferredSizes[i]));
                             if (vertical)
                                 loc.Y += preferredSizes[i].Height;
                             else
@@ -114,7 +114,7 @@ namespace DockingFrames
                 // Controls from the first one that did not fit are overflown, whether or not they
                 // are visible.
                 for( int i= stop; i<controls.Count; i++ )
-                    controls[i].SetOverflown( true );
+                    ((IToolBarControl)controls[i]).SetOverflown( true );
             }
 
             return actual;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Drawing;
 
-using DockingFrames.Themes;
 namespace DockingFrames {
     /// <summary>
 	/// Bar showing a set of <code>ToolBarControl</code>, looks mostly like an ordinary

@@ -55,13 +55,13 @@ namespace DockingFrames
                     if( controls[i].Visible ){
                         // Every item is widened to the widest fitting item so the menu has one
                         // common width.
-                        controls[i].SetBounds( new Rectangle( loc, new Size( Math.Max( preferredSizes[i].Width, actual.Width ), preferredSizes[i].Height ) ) );
+                        ((IToolBarControl)controls[i]).SetBounds( new Rectangle( loc, new Size( Math.Max( preferredSizes[i].Width, actual.Width ), preferredSizes[i].Height ) ) );
                         loc.Y += preferredSizes[i].Height+1;
                     }
                 }
                 // Items before the cut are not reset to non-overflown here.
                 for( int i=end; i<controls.Count; i++ )
-                    controls[i].SetOverflown( true );
+                    ((IToolBarControl)controls[i]).SetOverflown( true );
             }
 
             return actual;

@@ -4,44 +4,44 @@ namespace DockingFrames{
 	/// <summary>
 	/// Contains color information for painting all tabbed docking areas.
 	/// </summary>
-	public interface Office2003ColorTable{
+	public abstract class Office2003ColorTable{
 		/// <summary>
 		/// Each property gives one colour used when painting frames, caption buttons, toolbars,
 		/// buttons, drop downs and menus.
 		/// </summary>
-		Color ControlBorder { get; }
-		Color CaptionStrokeLight { get; }
-		Color CaptionStrokeDark { get; }
-		Color CaptionFontTitle { get; }
-		Color CaptionButtonBackground { get; }
-		Color CaptionButtonBackGroundPushed { get; }
-		Color FrameBorder { get; }
-		Color FrameBackground { get; }
-		Color FrameBorderBackground { get; }
-		Color DockingAreaBackgroundA { get; }
-		Color DockingAreaBackGroundB { get; }
+		public abstract Color ControlBorder { get; }
+		public abstract Color CaptionStrokeLight { get; }
+		public abstract Color CaptionStrokeDark { get; }
+		public abstract Color CaptionFontTitle { get; }
+		public abstract Color CaptionButtonBackground { get; }
+		public abstract Color CaptionButtonBackGroundPushed { get; }
+		public abstract Color FrameBorder { get; }
+		public abstract Color FrameBackground { get; }
+		public abstract Color FrameBorderBackground { get; }
+		public abstract Color DockingAreaBackgroundA { get; }
+		public abstract Color DockingAreaBackGroundB { get; }
 		/// <summary>
 		/// Pairs named A and B, and the A to C group, are the stops of one shaded background.
 		/// </summary>
-		Color ToolBarBackgroundA { get; }
-		Color ToolBarBackgroundB { get; }
-		Color ToolBarBackgroundC { get; }
+		public abstract Color ToolBarBackgroundA { get; }
+		public abstract Color ToolBarBackgroundB { get; }
+		public abstract Color ToolBarBackgroundC { get; }
 		/// <summary>
 		/// Hovered, selected and pushed each have their own pair so every button state can be
 		/// painted differently.
 		/// </summary>
-		Color ButtonBackgroundHoveredA { get; }
-		Color ButtonBackgroundHoveredB { get; }
-		Color ButtonBackgroundSelectedA { get; }
-		Color ButtonBackgroundSelectedB { get; }
-		Color ButtonBackgroundPushedA { get; }
-		Color ButtonBackgroundPushedB { get; }
-		Color ExtensionButtonBackgroundA { get; }
-		Color ExtensionButtonBackgroundB { get; }
-		Color DropDownBackgroundA { get; }
-		Color DropDownBackgroundB { get; }
-		Color SeparatorA { get; }
-		Color SeparatorB { get; }
-		Color MenuBackground{ get; }
+		public abstract Color ButtonBackgroundHoveredA { get; }
+		public abstract Color ButtonBackgroundHoveredB { get; }
+		public abstract Color ButtonBackgroundSelectedA { get; }
+		public abstract Color ButtonBackgroundSelectedB { get; }
+		public abstract Color ButtonBackgroundPushedA { get; }
+		public abstract Color ButtonBackgroundPushedB { get; }
+		public abstract Color ExtensionButtonBackgroundA { get; }
+		public abstract Color ExtensionButtonBackgroundB { get; }
+		public abstract Color DropDownBackgroundA { get; }
+		public abstract Color DropDownBackgroundB { get; }
+		public abstract Color SeparatorA { get; }
+		public abstract Color SeparatorB { get; }
+		public abstract Color MenuBackground { get; }
 	}
 }

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using DockingFrames.CommandManager;
-using DockingFrames.Themes;
 
 namespace DockingFrames{
 	/// <summary>

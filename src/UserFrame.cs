@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using DockingFrames.Themes;
 namespace DockingFrames {
 	/// <summary>
 	/// this is a type of Frame that displays its members separately not all at once

@@ -5,7 +5,7 @@ using System.Windows.Forms.Design;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
 using System.Drawing;
-using DockingFrames.Converter;
+using System.Drawing.Drawing2D;
 
 namespace DockingFrames.Design{
 	/// <summary>
