@@ -280,6 +280,8 @@ namespace DockingFrames {
                 if (__renderer == null) __renderer = new Office2003Renderer(new SilverColorTable());
                 return __renderer;
             }
+            // null brings back the Silver default.
+            set { __renderer = value; }
         }
 
         private Form _ownerform;

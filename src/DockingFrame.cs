@@ -28,6 +28,10 @@ namespace DockingFrames {
 		private DockManager _dockmanager;
 		private string _guid;
 		private Point _prefloc;
+		/// <summary>
+		/// true while the window of this floating frame is hidden because the manager hides floats
+		/// </summary>
+		private bool _floathidden;
 		private List<CaptionControl> _captioncontrols;
 		public DockingFrame() {
 			// Filled before any subclass constructor body runs, so overrides of
@@ -279,6 +283,7 @@ namespace DockingFrames {
 				_dockmanager = value; // prevents loop
 				// perform tasks
 				if( might != null ) {
+					might.HideFloatsChanged -= new EventHandler( _dockmanager_HideFloatsChanged );
 					int index;
 					// Removal from the old manager happens before the add to the new one, and the
 					// Contains check keeps the frame listed only once.
@@ -287,9 +292,28 @@ namespace DockingFrames {
 					}
 				}
 				// perform tasks
-				if( _dockmanager != null && !_dockmanager.DockingFrames.Contains( this ) ) {
-					_dockmanager.DockingFrames.Add( this );
+				if( _dockmanager != null ) {
+					_dockmanager.HideFloatsChanged += new EventHandler( _dockmanager_HideFloatsChanged );
+					if( !_dockmanager.DockingFrames.Contains( this ) ) {
+						_dockmanager.DockingFrames.Add( this );
+					}
 				}
+			}
+		}
+		/// <summary>
+		/// hides the window of the floating frame while the manager hides floats, and shows it
+		/// again afterwards if it was shown
+		/// </summary>
+		private void _dockmanager_HideFloatsChanged( object sender, EventArgs e ) {
+			if( !IsFloating ) {
+				return;
+			}
+			if( _dockmanager.HideFloats ) {
+				_floathidden = FloatingForm.Visible;
+				FloatingForm.Hide();
+			} else if( _floathidden ) {
+				_floathidden = false;
+				FloatingForm.Show();
 			}
 		}
 		protected abstract class CaptionControl : IMouseTarget, IDisposable {
@@ -509,6 +533,9 @@ namespace DockingFrames {
 				: base( owner ) {
 				// Fixed 17 by 17 button; CaptionLayout only moves it.
 				Bounds = new Rectangle( 0, 0, 17, 17 );
+			}
+			protected override void OnClick() {
+				Owner.Hide();
 			}
 			public override void Paint( PaintEventArgs e ) {
 				DockManager.DefaultRenderer.DrawCaptionButtonBackground( e, ClientRectangle, State, false );

@@ -212,6 +212,8 @@ namespace DockingFrames {
 		/// </summary>
 		/// <param name="owner">the form owning the window</param>
 		public void MakeFloat( Form owner ) {
+			// Hidden first, so that the next Show shows the window.
+			Visible = false;
 			_floatingform.Owner = owner;
 			Parent = _floatingform;
 			Location = Point.Empty;

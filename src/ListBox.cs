@@ -211,10 +211,9 @@ namespace DockingFrames {
                 e.Graphics.DrawString(item.ToString(),e.Font, Brushes.Black, e.Bounds.Location);
             }
 
-            // State is compared for equality with Checked, and OnPaint only ever passes Default or
-            // Selected.
-            if (e.State == DrawItemState.Checked) {
-                e.DrawFocusRectangle();
+            // OnPaint passes Selected for the selected row while the list has focus.
+            if ((e.State & DrawItemState.Selected) == DrawItemState.Selected) {
+                ControlPaint.DrawFocusRectangle(e.Graphics, e.Bounds);
             }
         }
 

@@ -225,7 +225,7 @@ namespace DockingFrames {
         }
 
         public void Show( Form ownerform, Point pt ) {
-            Show( OwnerForm, new Rectangle( pt, Size.Empty ) );
+            Show( ownerform != null ? ownerform : OwnerForm, new Rectangle( pt, Size.Empty ) );
         }
 
         public void Show( Form ownerform, Rectangle ownerbounds ) {

@@ -13,10 +13,9 @@ namespace DockingFrames {
     [System.ComponentModel.ToolboxItem(true)]
 	public class SeparatorLabel:Control {
         /// <summary>
-        /// TopLeft is the initial value here, while the DefaultValue on TextAlignment says
-        /// MiddleLeft.
+        /// Starts at the DefaultValue of TextAlignment.
         /// </summary>
-        private ContentAlignment _align = ContentAlignment.TopLeft;
+        private ContentAlignment _align = ContentAlignment.MiddleLeft;
 
         /// <summary>
         /// Create a SeparatorLabel instance
@@ -28,8 +27,8 @@ namespace DockingFrames {
                      ControlStyles.AllPaintingInWmPaint |
                      ControlStyles.DoubleBuffer, true);
             BackColor = Color.Transparent;
-            // This font is 8.5 points, while the DefaultValue on Font says 8.25 points.
-            Font = new Font("MS Sans Serif", 8.5f, FontStyle.Bold);
+            // The same font as the DefaultValue on Font.
+            Font = new Font("MS Sans Serif", 8.25f, FontStyle.Bold);
         }
 
         private StringFormat GetStringFormat() {

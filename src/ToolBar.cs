@@ -271,7 +271,7 @@ namespace DockingFrames{
                     PaintControl( _extensionbtn, e );
             }
 
-            // Overflown controls are skipped; the extension button is meant to list them instead.
+            // Overflown controls are skipped; the extension button lists them instead.
             foreach (ToolBarControl ctl in _controls) {
                 if (ctl.Visible && !ctl.Overflown)
                     PaintControl( ctl, e );
@@ -578,6 +578,32 @@ namespace DockingFrames{
             void IMouseTarget.MouseUp( MouseEventArgs e ) {
                 _state = ButtonState.Checked;
                 _owner.Refresh( _bounds );
+                if (new Rectangle( Point.Empty, _bounds.Size ).Contains( e.Location ))
+                    ShowMenu();
+            }
+
+            /// <summary>
+            /// Opens a menu below a horizontal bar, or beside a vertical one, with an instance of
+            /// the command of each overflown control; the menu is disposed when it hides.
+            /// </summary>
+            private void ShowMenu() {
+                Menu menu = new Menu();
+                foreach (ToolBarControl ctl in _owner.ToolBarControls) {
+                    ToolBarCommandControl command = ctl as ToolBarCommandControl;
+                    if (ctl.Overflown && command != null)
+                        menu.ToolBarControls.Add( command.Command.CreateInstance() );
+                }
+                menu.VisibleChanged += new EventHandler( menu_VisibleChanged );
+                menu.Show( _owner.OwnerForm, _owner.RectangleToScreen( _bounds ), _owner.Vertical );
+                if (!menu.Visible)
+                    menu.Dispose();
+            }
+
+            private void menu_VisibleChanged( object sender, EventArgs e ) {
+                Menu menu = (Menu)sender;
+                // Disposed once the event that hid it is done with it.
+                if (!menu.Visible)
+                    _owner.BeginInvoke( new MethodInvoker( menu.Dispose ) );
             }
 
             void IMouseTarget.MouseEnter( EventArgs e ) {

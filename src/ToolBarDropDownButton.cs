@@ -121,6 +121,12 @@ namespace DockingFrames{/* namespace declaration start */
             if( _menu == null ){
                 _menu = new Menu();
                 _menu.VisibleChanged += new EventHandler( menu_VisibleChanged );
+                // A shared command's items are made from its commands each time the menu is built.
+                if( !_ownItems ){
+                    foreach( Command command in Command.Commands ){
+                        _menu.ToolBarControls.Add( command.CreateInstance() );
+                    }
+                }
             }
         }
 

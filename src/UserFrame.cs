@@ -56,7 +56,7 @@ namespace DockingFrames {
 			list.Add( new UserGrip( this ) );
 			list.Add( new UserCloseButton( this ) );
 		}
-		private void UpdateNavigation() {
+		internal void UpdateNavigation() {
 			_left.Enabled = SelectedPageIndex > 0;
 			// Buttons are enabled only where a neighbouring page exists; with no selection the
 			// index is -1, so the left button is disabled.

@@ -103,6 +103,8 @@ namespace DockingFrames{
 
 				_item.Command.Text = value;
 				UserFrame frame = Owner;
+				if( frame != null )
+					frame.UpdateNavigation();
 			}
 		}
 
