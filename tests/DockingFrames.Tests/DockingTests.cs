@@ -8,14 +8,8 @@ namespace DockingFrames.Tests {
         [Fact]
         public void J2_docking() {
             using( Form form = new Form() ) {
-                form.Size = new Size( 600, 400 );
-                DockManager manager = new DockManager();
-                manager.OwnerForm = form;
-                DockingArea top = new DockingArea();
-                top.Dock = DockStyle.Top;
-                top.Guid = "top";
-                form.Controls.Add( top );
-                top.DockManager = manager;
+                DockManager manager = Rig.Manager( form );
+                DockingArea top = Rig.Area( manager, DockStyle.Top, "top" );
                 form.Show();
                 ToolBar bar = new ToolBar();
                 bar.ToolBarControls.Add( new ToolBarButton() );

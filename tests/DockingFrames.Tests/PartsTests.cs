@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
@@ -14,22 +13,8 @@ namespace DockingFrames.Tests {
     /// </summary>
     public class PartsTests {
         static void Press( Control frame, Point p ) {
-            Call( frame, "OnMouseMove", new MouseEventArgs( MouseButtons.None, 0, p.X, p.Y, 0 ) );
-            Call( frame, "OnMouseDown", new MouseEventArgs( MouseButtons.Left, 1, p.X, p.Y, 0 ) );
-        }
-
-        static void Click( Control frame, Point p ) {
-            Press( frame, p );
-            Call( frame, "OnMouseUp", new MouseEventArgs( MouseButtons.Left, 1, p.X, p.Y, 0 ) );
-        }
-
-        static void Call( object target, string name, params object[] args ) {
-            target.GetType().GetMethod( name, BindingFlags.Instance | BindingFlags.NonPublic, null,
-                Array.ConvertAll( args, a => a.GetType() ), null ).Invoke( target, args );
-        }
-
-        static Point Center( Rectangle r ) {
-            return new Point( r.X + r.Width / 2, r.Y + r.Height / 2 );
+            Rig.Mouse( frame, "OnMouseMove", MouseButtons.None, p );
+            Rig.Mouse( frame, "OnMouseDown", MouseButtons.Left, p );
         }
 
         static Menu ShownMenu() {
@@ -56,7 +41,7 @@ namespace DockingFrames.Tests {
             ToolBarDropDownButton drop = (ToolBarDropDownButton)group.CreateInstance();
             bar.ToolBarControls.Add( drop );
             using( ShowForm( bar ) ) {
-                Press( bar, Center( drop.Bounds ) );
+                Press( bar, Rig.Center( drop.Bounds ) );
                 Menu menu = ShownMenu();
                 Assert.NotNull( menu );
                 Assert.Equal( 2, menu.ToolBarControls.Count );
@@ -82,7 +67,7 @@ namespace DockingFrames.Tests {
                         overflown++;
                 Assert.True( overflown > 0 );
                 Rectangle core = bar.CoreRectangle;
-                Click( bar, new Point( core.Right - 6, core.Y + core.Height / 2 ) );
+                Rig.Click( bar, new Point( core.Right - 6, core.Y + core.Height / 2 ) );
                 Menu menu = ShownMenu();
                 Assert.NotNull( menu );
                 Assert.Equal( overflown, menu.ToolBarControls.Count );
@@ -99,7 +84,7 @@ namespace DockingFrames.Tests {
             area.Controls.Add( frame );
             using( ShowForm( area ) ) {
                 Assert.True( area.Width > 100 );
-                Click( frame, frame.PointToCore( new Point( frame.CoreSize.Width - 8, -1 - frame.CaptionHeight / 2 ) ) );
+                Rig.Click( frame, frame.PointToCore( new Point( frame.CoreSize.Width - 8, -1 - frame.CaptionHeight / 2 ) ) );
                 Assert.False( frame.Visible );
                 Assert.True( area.Width < 100 );
             }

@@ -1,0 +1,70 @@
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using DockingFrames;
+using Xunit;
+
+namespace DockingFrames.Tests {
+    /// <summary>
+    /// Moving frames between areas and their windows, and putting them back.
+    /// </summary>
+    public class PlacementTests {
+        [Fact]
+        public void J3_dragging() {
+            // the bar ends in its own window, out of the form that would dispose it
+            using( Form form = new Form() )
+            using( ToolBar bar = new ToolBar() ) {
+                DockManager manager = Rig.Manager( form );
+                DockingArea top = Rig.Area( manager, DockStyle.Top, "top" );
+                DockingArea left = Rig.Area( manager, DockStyle.Left, "left" );
+                form.Show();
+                bar.ToolBarControls.Add( new ToolBarButton() );
+                manager.DockingFrames.Add( bar );
+                Assert.Same( top, bar.Parent );
+                // into another area, no key held
+                Point p = left.PointToScreen( new Point( 0, 100 ) );
+                Cursor.Position = p;
+                manager.TrackTo( p, bar );
+                Assert.Same( left, bar.Parent );
+                Assert.Equal( 100, bar.Top );
+                // along its line
+                p = left.PointToScreen( new Point( 0, 150 ) );
+                Cursor.Position = p;
+                manager.TrackTo( p, bar );
+                Assert.Equal( 150, bar.Top );
+                // out of every area into its own window
+                p = form.PointToScreen( new Point( 300, 250 ) );
+                Cursor.Position = p;
+                manager.TrackTo( p, bar );
+                Assert.True( bar.IsFloating );
+                Assert.True( bar.FloatingForm.Visible );
+                Assert.Equal( p, bar.FloatingForm.Location );
+            }
+        }
+
+        [Fact]
+        public void J5_layout_memory() {
+            using( Form form = new Form() ) {
+                DockManager manager = Rig.Manager( form );
+                DockingArea top = Rig.Area( manager, DockStyle.Top, "top" );
+                DockingArea left = Rig.Area( manager, DockStyle.Left, "left" );
+                form.Show();
+                ToolBar bar = new ToolBar();
+                bar.Guid = "bar";
+                bar.ToolBarControls.Add( new ToolBarButton() );
+                manager.SetDefaultDock( bar, new Point( 50, 0 ), top );
+                manager.DockingFrames.Add( bar );
+                Assert.Same( top, bar.Parent );
+                StringWriter xml = new StringWriter();
+                using( XmlWriter writer = XmlWriter.Create( xml ) )
+                    Assert.True( manager.SaveDockInfos( writer ) );
+                bar.Parent = left;
+                using( XmlReader reader = XmlReader.Create( new StringReader( xml.ToString() ) ) )
+                    Assert.True( manager.LoadDockInfos( reader ) );
+                Assert.Same( top, bar.Parent );
+                Assert.Equal( 50, bar.Left );
+            }
+        }
+    }
+}
