@@ -4,6 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
+dotnet build example/DockingFrames.Example/DockingFrames.Example.csproj -c Release -nologo -v q
 dotnet build tests/DockingFrames.Tests/DockingFrames.Tests.csproj -c Release -nologo -v q
 
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

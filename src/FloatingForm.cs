@@ -17,6 +17,14 @@ namespace DockingFrames {
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.Manual;
 		}
+		protected override void SetVisibleCore( bool value ) {
+			// Under Mono a window whose owner was taken away, as a menu does when it hides, stays
+			// under a hidden parent; a new handle makes it a top-level window again.
+			if( value && !Visible && IsHandleCreated ) {
+				RecreateHandle();
+			}
+			base.SetVisibleCore( value );
+		}
 		protected override CreateParams CreateParams {
 			get {
 				CreateParams cp = base.CreateParams;

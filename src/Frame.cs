@@ -250,6 +250,15 @@ namespace DockingFrames {
 			if( _floatingform != null && !IsFloating && _floatingform.Visible ) {
 				_floatingform.Hide();
 			}
+			// A drag goes on in the new parent.
+			if( _captured != null || _drag != DragCode.None ) {
+				Capture = true;
+			}
+		}
+		protected override void OnHandleCreated( EventArgs e ) {
+			base.OnHandleCreated( e );
+			// Text is measured once there is a handle.
+			FitFloatingForm();
 		}
 		protected override void OnSizeChanged( EventArgs e ) {
 			base.OnSizeChanged( e );

@@ -384,12 +384,12 @@ namespace DockingFrames {
         }
 
         /// <summary>
-        /// Any click closes the menu, except a click on a drop-down button that has its own items,
-        /// which leaves this menu open to host the submenu.
+        /// Any click closes the menu, except a click on a drop-down button that has items, its own
+        /// or its shared command's, which leaves this menu open to host the submenu.
         /// </summary>
         protected override void OnClickedItem( Frame.IMouseTargetClickedEventArgs e ) {
             ToolBarDropDownButton drop = e.ClickedItem as ToolBarDropDownButton;
-            if( drop == null || drop.ToolBarControls.Count == 0 )
+            if( drop == null || (drop.OwnItems ? drop.ToolBarControls.Count : drop.Command.Commands.Count) == 0 )
                 Hide();
         }
 

@@ -593,9 +593,10 @@ namespace DockingFrames{
                     if (ctl.Overflown && command != null)
                         menu.ToolBarControls.Add( command.Command.CreateInstance() );
                 }
-                menu.VisibleChanged += new EventHandler( menu_VisibleChanged );
                 menu.Show( _owner.OwnerForm, _owner.RectangleToScreen( _bounds ), _owner.Vertical );
-                if (!menu.Visible)
+                if (menu.Visible)
+                    menu.VisibleChanged += new EventHandler( menu_VisibleChanged );
+                else
                     menu.Dispose();
             }
 

@@ -133,6 +133,23 @@ namespace DockingFrames.Tests {
             menu.Dispose();
         }
 
+        [Fact]
+        public void J8_a_click_on_a_shared_drop_down_keeps_its_menu_open() {
+            GroupCommand group = new GroupCommand();
+            group.Commands.Add( new ButtonCommand() );
+            Menu menu = new Menu();
+            ToolBarControl drop = group.CreateInstance();
+            menu.ToolBarControls.Add( drop );
+            using( Form form = new Form() ) {
+                form.Show();
+                menu.Show( form, new Point( 40, 40 ) );
+                Rig.Click( menu, Rig.Center( drop.Bounds ) );
+                Assert.True( menu.Visible );
+                menu.Hide();
+            }
+            menu.Dispose();
+        }
+
         static Color PaintedBar() {
             ToolBar bar = new ToolBar();
             bar.ToolBarControls.Add( new ToolBarButton() );
