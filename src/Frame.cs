@@ -240,9 +240,19 @@ namespace DockingFrames {
 			base.SetBoundsCore( x, y, width, height, specified );
 		}
 		protected override void SetVisibleCore( bool value ) {
+			// The window shows before and hides after the frame, so that the frame tells its
+			// new visibility when VisibleChanged is raised.
+			if( value && IsFloating ) {
+				_floatingform.Show();
+			}
 			base.SetVisibleCore( value );
-			if( IsFloating ) {
-				_floatingform.Visible = value;
+			if( value && IsFloating ) {
+				// Under Mono the handle of a frame that was hidden while its window got a new
+				// handle is not in that window; a new handle puts it there.
+				RecreateHandle();
+			}
+			if( !value && IsFloating ) {
+				_floatingform.Hide();
 			}
 		}
 		protected override void OnParentChanged( EventArgs e ) {
@@ -250,15 +260,21 @@ namespace DockingFrames {
 			if( _floatingform != null && !IsFloating && _floatingform.Visible ) {
 				_floatingform.Hide();
 			}
-			// A drag goes on in the new parent.
-			if( _captured != null || _drag != DragCode.None ) {
-				Capture = true;
-			}
+			KeepDrag();
 		}
 		protected override void OnHandleCreated( EventArgs e ) {
 			base.OnHandleCreated( e );
 			// Text is measured once there is a handle.
 			FitFloatingForm();
+			KeepDrag();
+		}
+		/// <summary>
+		/// keeps the mouse while a drag goes on, also in a new parent or with a new handle
+		/// </summary>
+		private void KeepDrag() {
+			if( _captured != null || _drag != DragCode.None ) {
+				Capture = true;
+			}
 		}
 		protected override void OnSizeChanged( EventArgs e ) {
 			base.OnSizeChanged( e );

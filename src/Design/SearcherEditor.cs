@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.ComponentModel.Design;
 using System.Collections.Generic;
 
@@ -28,7 +29,7 @@ namespace DockingFrames.Design {
 		}
 
 		/// <summary>
-		/// Adds all non abstract subtypes of <code>t</code> which the type discovery service finds to <code>ret</code>.
+		/// Adds all non abstract subtypes of <code>t</code> which the type discovery service finds, or else the assembly of <code>t</code> holds, to <code>ret</code>.
 		/// </summary>
 		/// <param name="ret">the list which is modified to contain the new types</param>
 		/// <param name="t">the base type</param>
@@ -37,14 +38,16 @@ namespace DockingFrames.Design {
 			if( ret == null || t == null )
 				throw new ArgumentNullException();
 
-			// The type discovery service is available only while a designer host provides it;
-			// outside one, GetService returns null and the loop throws.
-			ITypeDiscoveryService service = (ITypeDiscoveryService)GetService( typeof(ITypeDiscoveryService) );
+			// The type discovery service is available only while a designer host provides it, not
+			// yet while the editor is made (Mono asks for the types in its constructor); without it
+			// the assembly of t is searched.
+			ITypeDiscoveryService service = Context == null ? null : (ITypeDiscoveryService)GetService( typeof(ITypeDiscoveryService) );
+			ICollection types = service == null ? t.Assembly.GetTypes() : service.GetTypes( t, true );
 
 			// The true argument excludes types from global assembly cache assemblies, so only
 			// project-local and referenced assemblies are searched.
-			foreach( Type f in service.GetTypes( t, true ) ){
-				if( !f.IsAbstract ){
+			foreach( Type f in types ){
+				if( !f.IsAbstract && t.IsAssignableFrom( f ) ){
 					ret.Add( f );
 				}
 			}

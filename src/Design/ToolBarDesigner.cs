@@ -51,7 +51,7 @@ namespace DockingFrames.Design{
 			// create selection support, needed to select and deselect the sub-items
 			if( _selsupp == null ){
 				_selsupp = new DesignerSelectionSupport( this );
-				_selsupp.SelectionChanging += new EventHandler( SelectionChanging );
+				_selsupp.SelectionChanged += new EventHandler( SelectionChanging );
 				_selsupp.SelectionChanged += new EventHandler( SelectionChanged );
 			}
 			// create support for behaviors while editing items
@@ -182,7 +182,7 @@ namespace DockingFrames.Design{
 		}
 		
 		/// <summary>
-		/// Invoked each time the selection is about to change.
+		/// Invoked each time the selection changed, before the bar repaints.
 		/// </summary>
 		/// <param name="sender">the object that received the event</param>
 		/// <param name="e">additional arguments, can be null</param>
