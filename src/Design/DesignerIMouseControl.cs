@@ -130,10 +130,9 @@ namespace DockingFrames.Design{
 		/// <param name="sender">the object that received the event</param>
 		/// <param name="e">additional arguments</param>
 		private void Control_MouseUp( object sender, MouseEventArgs e ){
+			// Only the target that got the press gets the release, as in the frame at run-time.
 			IMouseTarget target = _pressed;
 			_pressed = null;
-			if( target == null )
-				target = GetTargetAt( e.Location );
 			if( target != null )
 				target.MouseUp( ToTarget( e, target ) );
 			
