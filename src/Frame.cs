@@ -260,21 +260,15 @@ namespace DockingFrames {
 			if( _floatingform != null && !IsFloating && _floatingform.Visible ) {
 				_floatingform.Hide();
 			}
-			KeepDrag();
+			// A drag goes on in the new parent.
+			if( _captured != null || _drag != DragCode.None ) {
+				Capture = true;
+			}
 		}
 		protected override void OnHandleCreated( EventArgs e ) {
 			base.OnHandleCreated( e );
 			// Text is measured once there is a handle.
 			FitFloatingForm();
-			KeepDrag();
-		}
-		/// <summary>
-		/// keeps the mouse while a drag goes on, also in a new parent or with a new handle
-		/// </summary>
-		private void KeepDrag() {
-			if( _captured != null || _drag != DragCode.None ) {
-				Capture = true;
-			}
 		}
 		protected override void OnSizeChanged( EventArgs e ) {
 			base.OnSizeChanged( e );
