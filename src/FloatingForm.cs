@@ -12,6 +12,10 @@ namespace DockingFrames {
 		/// </summary>
 		private const int CS_DROPSHADOW = 0x20000;
 		private bool _dropshadow;
+		/// <summary>
+		/// true when the window hid without an owner
+		/// </summary>
+		private bool _hidownerless;
 		public FloatingForm() {
 			FormBorderStyle = FormBorderStyle.None;
 			ShowInTaskbar = false;
@@ -19,9 +23,13 @@ namespace DockingFrames {
 		}
 		protected override void SetVisibleCore( bool value ) {
 			// Under Mono a window whose owner was taken away, as a menu does when it hides, stays
-			// under a hidden parent; a new handle makes it a top-level window again.
-			if( value && !Visible && IsHandleCreated ) {
+			// under a hidden parent; a new handle makes it a top-level window again. A window that
+			// keeps its owner keeps its handle, and the frame in it keeps its controls' windows.
+			if( value && !Visible && IsHandleCreated && _hidownerless && Owner != null ) {
 				RecreateHandle();
+			}
+			if( !value && Visible ) {
+				_hidownerless = Owner == null;
 			}
 			base.SetVisibleCore( value );
 		}

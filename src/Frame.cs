@@ -215,6 +215,8 @@ namespace DockingFrames {
 			// Hidden first, so that the next Show shows the window.
 			Visible = false;
 			_floatingform.Owner = owner;
+			// The window gets its handle first, so that the frame's handle goes into it as it is.
+			IntPtr handle = _floatingform.Handle;
 			Parent = _floatingform;
 			Location = Point.Empty;
 			FitFloatingForm();
@@ -246,11 +248,6 @@ namespace DockingFrames {
 				_floatingform.Show();
 			}
 			base.SetVisibleCore( value );
-			if( value && IsFloating ) {
-				// Under Mono the handle of a frame that was hidden while its window got a new
-				// handle is not in that window; a new handle puts it there.
-				RecreateHandle();
-			}
 			if( !value && IsFloating ) {
 				_floatingform.Hide();
 			}
@@ -260,8 +257,27 @@ namespace DockingFrames {
 			if( _floatingform != null && !IsFloating && _floatingform.Visible ) {
 				_floatingform.Hide();
 			}
-			// A drag goes on in the new parent.
-			if( _captured != null || _drag != DragCode.None ) {
+			TakeMouse();
+		}
+		protected override void OnVisibleChanged( EventArgs e ) {
+			base.OnVisibleChanged( e );
+			TakeMouse();
+		}
+		protected override void OnMouseCaptureChanged( EventArgs e ) {
+			base.OnMouseCaptureChanged( e );
+			// The loss of a grab may be told only after the frame took the mouse anew.
+			if( !Capture ) {
+				TakeMouse();
+			}
+		}
+		/// <summary>
+		/// takes the mouse anew while a drag goes on, so that the drag goes on in a new parent
+		/// </summary>
+		/// Under X a window loses the pointer grab when it changes its parent or hides, without
+		/// Capture telling it at once, and only a shown window can take the grab.
+		private void TakeMouse() {
+			if( ( _captured != null || _drag != DragCode.None ) && ( MouseButtons & MouseButtons.Left ) != 0 && Visible ) {
+				Capture = false;
 				Capture = true;
 			}
 		}
@@ -380,6 +396,12 @@ namespace DockingFrames {
 			base.OnMouseMove( e );
 			if( DesignMode ) {
 				return;
+			}
+			if( _captured != null || _drag != DragCode.None ) {
+				// A move queued before the frame changed its parent or its place can tell the old
+				// place, so a drag follows the pointer itself.
+				Point p = PointToClient( MousePosition );
+				e = new MouseEventArgs( e.Button, e.Clicks, p.X, p.Y, e.Delta );
 			}
 			if( _captured != null ) {
 				_captured.MouseMove( ToTarget( _captured, e ) );

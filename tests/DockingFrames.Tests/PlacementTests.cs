@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -40,6 +41,40 @@ namespace DockingFrames.Tests {
                 Assert.True( bar.IsFloating );
                 Assert.True( bar.FloatingForm.Visible );
                 Assert.Equal( p, bar.FloatingForm.Location );
+            }
+        }
+
+        [Fact]
+        public void J3_a_drag_by_the_grip_goes_on_after_each_change_of_parent() {
+            using( Form form = new Form() )
+            using( ToolBar bar = new ToolBar() ) {
+                DockManager manager = Rig.Manager( form );
+                DockingArea top = Rig.Area( manager, DockStyle.Top, "top" );
+                form.Show();
+                // a bar that stays, as the menu bar does in a program
+                manager.DockingFrames.Add( new ToolBar() );
+                bar.ToolBarControls.Add( new ToolBarTextBox() );
+                manager.DockingFrames.Add( bar );
+                IntPtr hosted = bar.Controls[0].Handle;
+                Point grip = bar.PointToScreen( new Point( 3, bar.Height / 2 ) );
+                int grab = grip.X - bar.PointToScreen( Point.Empty ).X;
+                Rig.Pointer( grip, true );
+                try {
+                    // out into its own window, on in it, back into the area and along its line: the
+                    // bar follows, with the point where it was taken under the pointer
+                    foreach( Size step in new Size[] { new Size( 0, 200 ), new Size( 100, 250 ), new Size( 200, 0 ), new Size( 300, 0 ) } ) {
+                        Point p = grip + step;
+                        Rig.Pointer( p );
+                        Assert.True( Rig.Until( () => bar.IsFloating == ( step.Height > 0 ) && bar.PointToScreen( Point.Empty ).X == p.X - grab ),
+                            "lost at " + step + ": " + bar.PointToScreen( Point.Empty ) );
+                    }
+                } finally {
+                    Rig.Pointer( grip, false );
+                    Rig.Until( () => !bar.Capture );
+                }
+                Assert.Same( top, bar.Parent );
+                // the hosted control keeps its window
+                Assert.Equal( hosted, bar.Controls[0].Handle );
             }
         }
 
