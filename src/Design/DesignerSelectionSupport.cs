@@ -12,11 +12,6 @@ namespace DockingFrames.Design{
 		private ISelectionService _service;
 		
 		/// <summary>
-		/// Invoked each time the selection is about to change.
-		/// </summary>
-		public event EventHandler SelectionChanging;
-		
-		/// <summary>
 		/// Invoked each time the selection changed.
 		/// </summary>
 		public event EventHandler SelectionChanged;
@@ -27,7 +22,6 @@ namespace DockingFrames.Design{
 		/// <param name="designer">the designer whose host holds the selection, must already be initialized</param>
 		public DesignerSelectionSupport( ComponentDesigner designer ){
 			_service = (ISelectionService) designer.Component.Site.GetService( typeof( ISelectionService ) );
-			_service.SelectionChanging += new EventHandler( Service_SelectionChanging );
 			_service.SelectionChanged += new EventHandler( Service_SelectionChanged );
 		}
 		
@@ -36,7 +30,6 @@ namespace DockingFrames.Design{
 		/// </summary>
 		public void Dispose(){
 			if( _service != null ){
-				_service.SelectionChanging -= new EventHandler( Service_SelectionChanging );
 				_service.SelectionChanged -= new EventHandler( Service_SelectionChanged );
 				_service = null;
 			}
@@ -53,16 +46,6 @@ namespace DockingFrames.Design{
 			set{
 				_service.SetSelectedComponents( new object[]{ value }, SelectionTypes.Replace );
 			}
-		}
-		
-		/// <summary>
-		/// Invoked each time the selection of the service is about to change.
-		/// </summary>
-		/// <param name="sender">the object that received the event</param>
-		/// <param name="e">additional arguments, can be null</param>
-		private void Service_SelectionChanging( object sender, EventArgs e ){
-			if( SelectionChanging != null )
-				SelectionChanging( this, e );
 		}
 		
 		/// <summary>

@@ -17,7 +17,7 @@ namespace DockingFrames.Design {
 		public SearcherEditor( Type t ) : base( t ){}
 
 		/// <summary>
-		/// Gets all non abstract subtypes of <code>t</code> which the type discovery service finds.
+		/// Gets all non abstract subtypes of <code>t</code> which the type discovery service finds, or else the assembly of <code>t</code> holds.
 		/// </summary>
 		/// <param name="t">the type to search all non abstract subtypes</param>
 		/// <returns>all non abstract subtypes</returns>
