@@ -24,10 +24,13 @@ namespace DockingFrames {
         }
 
         public void ReadXml(System.Xml.XmlReader reader) {
+            // The reader stands on the element that wraps this place; it is read to its end.
+            reader.ReadStartElement();
             DockGuid = reader.ReadElementString("dockguid");
             // The point text is parsed with the invariant culture, so saved layouts load the same
             // way under every locale.
             Location = (Point)new PointConverter().ConvertFromInvariantString(reader.ReadElementString("location"));
+            reader.ReadEndElement();
         }
 
         public void WriteXml(System.Xml.XmlWriter writer) {

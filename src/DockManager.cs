@@ -220,10 +220,18 @@ namespace DockingFrames {
                     Owner._dockinfos.Remove(e.OldGuid);
                 }
                 // An empty new Guid leaves the frame untracked, and its entry under the old key
-                // has already been dropped.
+                // has already been dropped. A new Guid that is already stored keeps its entry, and
+                // the frame goes to that place.
                 if (!string.IsNullOrEmpty(e.NewGuid)) {
-                    if (d == null) d = Owner.CreateDockInfo(frm);
-                    Owner._dockinfos.Add(e.NewGuid, d);
+                    if (Owner._dockinfos.ContainsKey(e.NewGuid)) {
+                        d = Owner._dockinfos[e.NewGuid];
+                        Owner._frameschanging = true;
+                        Owner.TrackTo(d.Location, frm, Owner.GetAreaByGuid(d.DockGuid));
+                        Owner._frameschanging = false;
+                    } else {
+                        if (d == null) d = Owner.CreateDockInfo(frm);
+                        Owner._dockinfos.Add(e.NewGuid, d);
+                    }
                 } 
             }
 

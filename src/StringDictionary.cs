@@ -17,20 +17,23 @@ namespace DockingFrames {
         }
 
         public void ReadXml(XmlReader reader) {
+            // An empty dictionary is written as a self-closed element, which has no end to read.
+            reader.MoveToContent();
+            bool empty = reader.IsEmptyElement;
             reader.ReadStartElement("dictionary");
+            if (empty) return;
             // Reads items until the closing dictionary element; a repeated key overwrites the
             // earlier entry instead of throwing.
             while (reader.MoveToContent() != XmlNodeType.EndElement) {
                 reader.ReadStartElement("item");
                 string key = reader.ReadElementString("key");
 
-                reader.ReadStartElement("value");
 				V value ;
 				// Value types cannot be built with new V() here; they would read into a default
 				// copy.
 				value = (typeof(V).IsValueType ? (V) default(V) : new V());
+                // The value reads its own value element, as under the XML serializer.
                 value.ReadXml(reader);
-                reader.ReadEndElement(); // value
 
                 this[key] = value;
                 

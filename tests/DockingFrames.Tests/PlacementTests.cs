@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
+using System.Xml.Serialization;
 using DockingFrames;
 using Xunit;
 
@@ -99,6 +100,47 @@ namespace DockingFrames.Tests {
                     Assert.True( manager.LoadDockInfos( reader ) );
                 Assert.Same( top, bar.Parent );
                 Assert.Equal( 50, bar.Left );
+            }
+        }
+
+        [Fact]
+        public void J5_an_empty_layout_and_a_lone_dock_info_read_back() {
+            // no frame yet: the layout is one self-closed element
+            DockManager manager = new DockManager();
+            StringWriter xml = new StringWriter();
+            using( XmlWriter writer = XmlWriter.Create( xml ) )
+                Assert.True( manager.SaveDockInfos( writer ) );
+            using( XmlReader reader = XmlReader.Create( new StringReader( xml.ToString() ) ) )
+                Assert.True( manager.LoadDockInfos( reader ) );
+            // a place on its own, through the XML serializer
+            DockInfo info = new DockInfo();
+            info.DockGuid = "top";
+            info.Location = new Point( 5, 6 );
+            XmlSerializer serializer = new XmlSerializer( typeof( DockInfo ) );
+            xml = new StringWriter();
+            serializer.Serialize( xml, info );
+            info = (DockInfo)serializer.Deserialize( new StringReader( xml.ToString() ) );
+            Assert.Equal( "top", info.DockGuid );
+            Assert.Equal( new Point( 5, 6 ), info.Location );
+        }
+
+        [Fact]
+        public void J5_a_frame_given_a_stored_guid_goes_to_its_place() {
+            using( Form form = new Form() ) {
+                DockManager manager = Rig.Manager( form );
+                DockingArea top = Rig.Area( manager, DockStyle.Top, "top" );
+                DockingArea left = Rig.Area( manager, DockStyle.Left, "left" );
+                form.Show();
+                string layout = "<dictionary><item><key>bar</key><value><dockguid>left</dockguid><location>0, 40</location></value></item></dictionary>";
+                using( XmlReader reader = XmlReader.Create( new StringReader( layout ) ) )
+                    Assert.True( manager.LoadDockInfos( reader ) );
+                ToolBar bar = new ToolBar();
+                bar.ToolBarControls.Add( new ToolBarButton() );
+                manager.DockingFrames.Add( bar );
+                Assert.Same( top, bar.Parent );
+                bar.Guid = "bar";
+                Assert.Same( left, bar.Parent );
+                Assert.Equal( 40, bar.Top );
             }
         }
     }
