@@ -183,6 +183,13 @@ namespace DockingFrames {
                                 move = start;
                             }
                         }
+                    } else {
+                        // A hidden control holds its line slot, as it does in the first pass.
+                        move += linesizes[curline];
+                        if( ++curline >= lines ) {
+                            curline = 0;
+                            move = start;
+                        }
                     }
                 }
             }

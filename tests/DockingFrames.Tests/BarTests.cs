@@ -48,6 +48,21 @@ namespace DockingFrames.Tests {
         }
 
         [Fact]
+        public void J6_a_hidden_control_keeps_its_line_slot() {
+            using( Form form = new Form() ) {
+                ToolBarButton first = new ToolBarButton(), hidden = new ToolBarButton(), third = new ToolBarButton(), fourth = new ToolBarButton();
+                hidden.Visible = false;
+                ToolBar bar = DockBar( form, first, hidden, third, fourth );
+                bar.Lines = 2;
+                // the hidden one holds the second line of the first step, so the next step starts
+                // on the first line again
+                Assert.Equal( first.Bounds.Y, third.Bounds.Y );
+                Assert.True( fourth.Bounds.Y > third.Bounds.Y );
+                Assert.Equal( third.Bounds.X, fourth.Bounds.X );
+            }
+        }
+
+        [Fact]
         public void J8_menus() {
             using( Form form = new Form() ) {
                 ButtonCommand open = new ButtonCommand();
