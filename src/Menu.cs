@@ -145,8 +145,8 @@ namespace DockingFrames {
                 Application.AddMessageFilter( _mousefilter );
             }
 
-            // The activation filter needs a live owner handle. Show sets the owner only after the
-            // menu is visible, so on a first show this step may be skipped.
+            // The activation filter needs a live owner handle. MakeFloat sets the owner before the
+            // menu shows, so a menu that Show opens for a shown form gets it.
             if ( _activationfilter == null && FloatingForm.Owner != null && FloatingForm.Owner.IsHandleCreated) {
                 _activationfilter = new ActivationFilter( this );
                 _activationfilter.AssignHandle( FloatingForm.Owner );
@@ -171,7 +171,7 @@ namespace DockingFrames {
 
         /// <summary>
         /// Before a menu shows, it replaces and hides any menu already registered for the same
-        /// toolbar. Dictionary.Add throws if this same menu is still registered for that toolbar.
+        /// toolbar. A menu that is still registered for that toolbar stays registered.
         /// </summary>
         protected override void SetVisibleCore( bool value ) {
             if ( value ) {
@@ -180,7 +180,7 @@ namespace DockingFrames {
                     if ( __activemenus.TryGetValue( _owner, out active ) && active != this ) {
                         active.Hide();
                     }
-                    __activemenus.Add( _owner, this );
+                    __activemenus[_owner] = this;
                 }
                 
                 EnableFilters();
