@@ -178,6 +178,9 @@ namespace DockingFrames {
                     }
                 }
 
+                // _length - mlength is now the total of the minimum lengths plus a SPACE for each
+                // frame, less one SPACE; the next pass spends mlength on the used lengths.
+                int minimum = _length - mlength;
                 int[] offsets = new int[_frames.Count];
                 int offset = _offset;
                 for( int i = 0; i < _frames.Count; i++ ) {
@@ -226,9 +229,7 @@ namespace DockingFrames {
                     }
                 }
 
-                // _length - mlength is the total of the minimum lengths plus a SPACE for each
-                // frame, less one SPACE.
-                minlength = Math.Max( _length - mlength, minlength );
+                minlength = Math.Max( minimum, minlength );
 
                 return thickness;
             }

@@ -105,9 +105,12 @@ namespace DockingFrames {
             }
 
             // Without a handle, Invoke cannot marshal to the UI thread, so the list is dropped and
-            // the fonts it holds are never disposed.
+            // the fonts it holds are disposed.
             if( this.IsHandleCreated )
                 this.Invoke( new ListDelegate( this.HandleList ), fonts );
+            else
+                foreach( Font font in fonts )
+                    font.Dispose();
         }
 
         private void HandleList( List<Font> fonts ) {

@@ -255,6 +255,7 @@ namespace DockingFrames {
 			// The source is always the whole image, in pixels, and the destination is the scaled
 			// rectangle. This means GDI+ does the resampling, and the image is never cropped.
 			gr.DrawImage(img, img_rct, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, attrs);
+			attrs.Dispose();
 		}
 
 		/// <summary>

@@ -129,13 +129,15 @@ namespace DockingFrames {
         }
 
         protected override void Dispose( bool disposing ) {
-            // Disposes in reverse so the collection is never walked in a shifting order while
-            // items are removed.
-            for( int i = _controls.Count - 1; i >= 0; i-- )
-                _controls[i].Dispose();
+            if( disposing ) {
+                // Disposes in reverse so the collection is never walked in a shifting order while
+                // items are removed.
+                for( int i = _controls.Count - 1; i >= 0; i-- )
+                    _controls[i].Dispose();
 
-            _controls.Clear();
-            DisableFilters();
+                _controls.Clear();
+                DisableFilters();
+            }
             base.Dispose( disposing );
         }
 

@@ -60,17 +60,20 @@ namespace DockingFrames{
         }
 
         protected override void Dispose( bool disposing ) {
-            // Disposes from the end so a control that removes itself from the collection while
-            // disposing does not shift the entries still to visit.
-            for (int i = _controls.Count - 1; i >= 0; i--) {
-                _controls[i].Dispose();
-            }
-            // Clear runs OnClear, which resets every remaining control's owner to null.
-            _controls.Clear();
+            // A finalizer leaves the controls alone: they are finalized themselves.
+            if (disposing) {
+                // Disposes from the end so a control that removes itself from the collection while
+                // disposing does not shift the entries still to visit.
+                for (int i = _controls.Count - 1; i >= 0; i--) {
+                    _controls[i].Dispose();
+                }
+                // Clear runs OnClear, which resets every remaining control's owner to null.
+                _controls.Clear();
 
-            if (_tooltip != null) {
-                _tooltip.Dispose();
-                _tooltip = null;
+                if (_tooltip != null) {
+                    _tooltip.Dispose();
+                    _tooltip = null;
+                }
             }
 
             base.Dispose( disposing );
@@ -300,10 +303,10 @@ namespace DockingFrames{
             }
 
             if (!IsFloating) {
-                if (_grip.Bounds.Contains( x, y ))
+                if (_gripvisible && _grip.Bounds.Contains( x, y ))
                     return _grip;
 
-                if (_extensionbtn.Bounds.Contains( x, y ))
+                if (_extensionbtnvisible && _extensionbtn.Bounds.Contains( x, y ))
                     return _extensionbtn;
             }
 

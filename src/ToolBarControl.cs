@@ -45,7 +45,7 @@ namespace DockingFrames{
 		protected override void Dispose(bool disposing) {
 			// Removing itself from the owner's list first keeps a disposed control out of the
 			// toolbar.
-			if( _owner != null ){
+			if( disposing && _owner != null ){
 				_owner.ToolBarControls.Remove( this );
 				_owner = null;
 			}

@@ -74,7 +74,8 @@ namespace DockingFrames{/* namespace declaration start */
 
         protected override void Dispose( bool disposing )
         {
-            DestroyDropDownMenu();
+            if( disposing )
+                DestroyDropDownMenu();
             base.Dispose( disposing );
         }
 

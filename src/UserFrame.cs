@@ -33,7 +33,7 @@ namespace DockingFrames {
 			CaptionHeight = 24;
 		}
 		protected override void Dispose( bool disposing ) {
-			if( _menu != null ) {
+			if( disposing && _menu != null ) {
 				_menu.ToolBarControls.Clear();
 				_menu.Dispose();
 				_menu = null;

@@ -32,12 +32,12 @@ namespace DockingFrames{
 		/// <summary>
 		/// Creates a new <see cref="UserFramePage"/>.
 		/// </summary>
-		public UserFramePage():this( null ){}
+		public UserFramePage():this( "UserFramePage" ){}
 
 		protected override void Dispose(bool disposing) {
 			// The button belongs to this page; it is cleared after disposing so a repeated Dispose
 			// does not dispose it twice.
-			if( _item != null ){
+			if( disposing && _item != null ){
 				_item.Dispose();
 				_item = null;
 			}

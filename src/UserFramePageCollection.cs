@@ -193,9 +193,8 @@ namespace DockingFrames{
 		/// <param name="array">to copy to</param>
 		/// <param name="index">the start position</param>
 		public void CopyTo( Array array, int index ){
-			// A negative start index returns without copying instead of throwing.
 			if( index < 0 )
-				return;
+				throw new ArgumentOutOfRangeException( "index" );
 
 			_owner.Controls.CopyTo( array, index );
 		}

@@ -47,7 +47,7 @@ namespace DockingFrames.CommandManager{
         protected override void Dispose( bool disposing ) {
             // Each Dispose is expected to unsubscribe the control, shrinking the list; otherwise
             // this loop never ends.
-            while (_instances.Count > 0) {
+            while (disposing && _instances.Count > 0) {
                 _instances[0].Owner = null;
                 _instances[0].Dispose();
             }

@@ -18,7 +18,7 @@ namespace DockingFrames.CommandManager{
 
         protected override void Dispose( bool disposing ) {
             // Child commands are disposed with the group and removed one by one.
-            while (_commands.Count > 0) {
+            while (disposing && _commands.Count > 0) {
                 _commands[0].Dispose();
                 _commands.RemoveAt( 0 );
             }

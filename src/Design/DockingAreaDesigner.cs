@@ -159,7 +159,7 @@ namespace DockingFrames.Design {
                         break;
                     case DockStyle.Bottom:
                         matrix.Rotate( 270 );
-                        matrix.Translate( area.Width / 2 - 25, area.Height - 1, MatrixOrder.Append );
+                        matrix.Translate( area.Width / 2 - 25, 7, MatrixOrder.Append );
                         break;
                     default:
                         return;
