@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
 using DockingFrames.CommandManager;
 using DockingFrames.Design;
 
-namespace DockingFrames{/* namespace declaration start */
+namespace DockingFrames{
     /// <summary>
     /// Special implementation of a <see cref="ListBox"/>
     /// that contains only <see cref="Command"/>
@@ -30,7 +30,7 @@ namespace DockingFrames{/* namespace declaration start */
         /// <summary>
         /// Draws text in <paramref name="bounds"/>
         /// </summary>
-        /// <param name="gr">grapchis surface</param>
+        /// <param name="gr">graphics surface</param>
         /// <param name="bounds">bounds of the text</param>
         /// <param name="text">text to draw</param>
         /// <param name="ext">extend, will be ignored</param>
@@ -44,8 +44,7 @@ namespace DockingFrames{/* namespace declaration start */
                 format.LineAlignment = StringAlignment.Center;
                 format.Trimming = StringTrimming.EllipsisCharacter;
 
-                // The ext argument is never used, and a null text draws nothing rather than
-                // failing.
+                // A null text draws nothing.
                 if( text != null ){
                     gr.DrawString( text, Font, Brushes.Black, bounds, format );
                 }
@@ -61,8 +60,7 @@ namespace DockingFrames{/* namespace declaration start */
             all.Y += 1;
             all.Height -= 2;
 
-            // The box is never taller than the rows it holds, so with 3 items of height 22 it is
-            // 66 pixels high even in a taller list, and 0 for an empty list.
+            // The box is never taller than the rows it holds, and 0 high for an empty list.
             all.Height = Math.Min( FieldSize.Height * Items.Count, all.Height );
 
             DockManager.DefaultRenderer.DrawCommandBox( e.Graphics, all );
@@ -91,15 +89,9 @@ namespace DockingFrames{/* namespace declaration start */
                 }
             }
             else{
-                // The hatch brush is disposed in finally, so it is released even if drawing
-                // throws.
-                HatchBrush sv = new HatchBrush( HatchStyle.BackwardDiagonal, Color.Silver, BackColor );
-                try{
-                    e.Graphics.FillRectangle( sv, e.Bounds );
+                using( HatchBrush brush = new HatchBrush( HatchStyle.BackwardDiagonal, Color.Silver, BackColor ) ){
+                    e.Graphics.FillRectangle( brush, e.Bounds );
                     DrawText( e.Graphics, e.Bounds, "invalid", null );
-                }
-                finally{
-                    sv.Dispose();
                 }
             }
         }
@@ -115,6 +107,6 @@ namespace DockingFrames{/* namespace declaration start */
                 return base.Items;
             }
         }
-    }/* namespace declaration end */
+    }
 
 }

@@ -49,11 +49,9 @@ namespace DockingFrames{
 		/// </summary>
 		/// <param name="e">holds graphical context information</param>
 		protected override void OnPaint( PaintEventArgs e ){
-			int x, y;
-			// Points sit on a grid 7 pixels from the center; with the default 23 by 22 the center
-			// is (11, 11), the corners (4, 4) and (18, 18).
-			x = ClientRectangle.Width / 2;
-			y = ClientRectangle.Height / 2;
+			// Points sit on a grid 7 pixels from the center.
+			int x = ClientRectangle.Width / 2;
+			int y = ClientRectangle.Height / 2;
 			e.Graphics.DrawRectangle( Pens.Gray, x-7, y-7, 14, 14 );
 
 			DrawPoint( e, x - 7, y - 7, Value == ContentAlignment.TopLeft );
@@ -75,32 +73,31 @@ namespace DockingFrames{
 		/// <param name="y">the y-position</param>
 		/// <returns>the best matching status</returns>
 		private ContentAlignment FromPoint( int x, int y ){
-			int dx, dy;
-			dx = ClientRectangle.Width / 2;
-			dy = ClientRectangle.Height / 2;
+			int cx = ClientRectangle.Width / 2;
+			int cy = ClientRectangle.Height / 2;
 
 			// Hit zones are split 4 pixels each side of the center, about halfway to the outer
-			// points; in a 23 by 22 box, y below 7 is the top row and y above 15 the bottom row.
-			if( y < dy - 4 ){
-				if( x < dx - 4 )
+			// points.
+			if( y < cy - 4 ){
+				if( x < cx - 4 )
 					return ContentAlignment.TopLeft;
-				else if( x > dx + 4 )
+				else if( x > cx + 4 )
 					return ContentAlignment.TopRight;
 				else
 					return ContentAlignment.TopCenter;
 			}
-			else if( y > dy + 4 ){
-				if( x < dx - 4 )
+			else if( y > cy + 4 ){
+				if( x < cx - 4 )
 					return ContentAlignment.BottomLeft;
-				else if( x > dx + 4 )
+				else if( x > cx + 4 )
 					return ContentAlignment.BottomRight;
 				else
 					return ContentAlignment.BottomCenter;
 			}
 			else{
-				if( x < dx - 4 )
+				if( x < cx - 4 )
 					return ContentAlignment.MiddleLeft;
-				else if( x > dx + 4 )
+				else if( x > cx + 4 )
 					return ContentAlignment.MiddleRight;
 				else
 					return ContentAlignment.MiddleCenter;

@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 using DockingFrames.CommandManager;
 
-namespace DockingFrames{/* namespace declaration start */
+namespace DockingFrames{
 
     /// <summary>
     /// An implementation of a field which can be used
@@ -17,11 +17,6 @@ namespace DockingFrames{/* namespace declaration start */
         /// The state this button is in. Used to paint the button.
         /// </summary>
         private ButtonState _state;
-
-        /// <summary>
-        /// Informes listeners that this button was pressed
-        /// </summary>
-        private EventHandler _here;
 
         /// <summary>
         /// Creates a new field
@@ -136,8 +131,8 @@ namespace DockingFrames{/* namespace declaration start */
             if( ClientRectangle.Contains( e.Location ) ){
                 // The command runs before the Clicked subscribers are told.
                 Command.DoClick();
-                if( _here != null ){
-                    _here( this, EventArgs.Empty );
+                if( Clicked != null ){
+                    Clicked( this, EventArgs.Empty );
                 }
             }
         }
@@ -162,7 +157,7 @@ namespace DockingFrames{/* namespace declaration start */
         protected override void OnOwnerVisibleChanged( EventArgs e )
         {
             if( Owner != null && Owner.Visible ){
-                Command.AquireShortcut();
+                Command.AcquireShortcut();
             }
         }
 
@@ -181,31 +176,7 @@ namespace DockingFrames{/* namespace declaration start */
         /// <summary>
         /// Informs observers that this button was clicked
         /// </summary>
-        public event EventHandler Clicked
-        {
-            // This lock-free update retries the combine until no other thread has swapped the
-            // delegate in between, the same pattern compiler-generated events use.
-            add{
-                EventHandler realValue;
-                EventHandler oldValue = _here;
-                do{
-                    realValue = oldValue;
-                    EventHandler newValue = (EventHandler)Delegate.Combine( realValue, value );
-                    oldValue = System.Threading.Interlocked.CompareExchange( ref _here, newValue, realValue );
-                }
-                while( oldValue != realValue );
-            }
-            remove{
-                EventHandler realValue;
-                EventHandler oldValue = _here;
-                do{
-                    realValue = oldValue;
-                    EventHandler newValue = (EventHandler)Delegate.Remove( realValue, value );
-                    oldValue = System.Threading.Interlocked.CompareExchange( ref _here, newValue, realValue );
-                }
-                while( oldValue != realValue );
-            }
-        }
-    }/* namespace declaration end */
+        public event EventHandler Clicked;
+    }
 
 }

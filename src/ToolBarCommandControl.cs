@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using DockingFrames.CommandManager;
 using System.ComponentModel;
 
-namespace DockingFrames{/* namespace declaration start */
+namespace DockingFrames{
 	/// <summary>
     /// Represents a <see cref="ToolBarControl"/> that has a <see cref="Command"/>
     /// </summary>
@@ -129,6 +129,6 @@ namespace DockingFrames{/* namespace declaration start */
                 _command.Enabled = value;
             }
         }
-    }/* namespace declaration end */
+    }
 
 }

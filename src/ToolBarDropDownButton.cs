@@ -6,7 +6,7 @@ using System.ComponentModel;
 using DockingFrames.CommandManager;
 using DockingFrames.Design;
 
-namespace DockingFrames{/* namespace declaration start */
+namespace DockingFrames{
 
     /// <summary>
     /// An element in a drop down menu.<br/>
@@ -132,7 +132,7 @@ namespace DockingFrames{/* namespace declaration start */
         }
 
         /// <summary>
-        /// Destroys the dropZone down menu
+        /// Destroys the drop down menu
         /// </summary>
         private void DestroyDropDownMenu()
         {
@@ -196,8 +196,7 @@ namespace DockingFrames{/* namespace declaration start */
             switch( Placement )
             {
                 case Placement.Menu:
-                    // The arrow width is taken out before measuring and added back after. For
-                    // example, in a menu 30 wide of content gives 50.
+                    // The arrow width is taken out before measuring and added back after.
                     constraints.Width -= MENUDROPWIDTH;
                     size = MeasureContent( constraints );
                     size.Width += MENUDROPWIDTH;
@@ -226,9 +225,9 @@ namespace DockingFrames{/* namespace declaration start */
             ShowDropDownMenu();
         }
 
-        protected override void  OnMouseHover( EventArgs e )
+        protected override void OnMouseHover( EventArgs e )
         {
- 	        base.OnMouseHover (e);
+            base.OnMouseHover( e );
             // In a menu, hovering opens the submenu without a click.
             if( Placement == Placement.Menu )
                 ShowDropDownMenu();
@@ -306,6 +305,6 @@ namespace DockingFrames{/* namespace declaration start */
                 return _ownItems;
             }
         }
-    }/* namespace declaration end */
+    }
 
 }

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using DockingFrames.CommandManager;
 using DockingFrames.Design;
 
-namespace DockingFrames{/* namespace declaration start */
+namespace DockingFrames{
 
     /// <summary>
     /// A label in a ToolBar
@@ -90,7 +90,7 @@ namespace DockingFrames{/* namespace declaration start */
             // draw text
             if ((appearance & Appearance.Text ) != 0 || Owner.ControlPlacement == Placement.Menu || Owner.ControlPlacement == Placement.MenuBar ){
                 DockManager.DefaultRenderer.DrawText( e, command.Text, bounds,
-                    (StringAlignment)(Owner.ControlPlacement == Placement.Menu ? StringAlignment.Near : StringAlignment.Center),
+                    Owner.ControlPlacement == Placement.Menu ? StringAlignment.Near : StringAlignment.Center,
                     Vertical, command.Enabled );
             }
         }
@@ -133,20 +133,14 @@ namespace DockingFrames{/* namespace declaration start */
             }
 
             if( ( appearance & Appearance.Text ) != 0 || Owner.ControlPlacement == Placement.Menu || Owner.ControlPlacement == Placement.MenuBar ){
-                // The Graphics is created from the owner because that is where the text is drawn,
-                // and it is disposed in finally.
-                Graphics gr = Owner.CreateGraphics();
-                try{
+                // The Graphics is created from the owner because that is where the text is drawn.
+                using( Graphics gr = Owner.CreateGraphics() ){
                     Size text = DockManager.DefaultRenderer.MeasureText( gr, Command.Text, constraints, StringAlignment.Center, vertical );
-                    // Eight pixels of padding are added to the text length. For example, text 40
-                    // wide plus an image slot of width W gives W + 48.
+                    // Eight pixels of padding are added to the text length.
                     if( vertical )
                         size.Height += text.Height + 8;
                     else
                         size.Width += text.Width + 8;
-                }
-                finally{
-                    gr.Dispose();
                 }
             }
 
@@ -198,6 +192,6 @@ namespace DockingFrames{/* namespace declaration start */
                 PerformLayout();
             }
         }
-    }/* namespace declaration end */
+    }
 
 }

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace DockingFrames{/* namespace declaration start */
+namespace DockingFrames{
 
     /// <summary>
     /// A seperator of some <see cref="ToolBarControl"/>
@@ -13,16 +13,15 @@ namespace DockingFrames{/* namespace declaration start */
         /// </summary>
         public const int WIDTH = 7;
         /// <summary>
-        /// Width of this field when it is horizontal and in a menu
+        /// Height of this field when it is in a menu
         /// </summary>
         public const int MENUHEIGHT = 1;
 
         protected override void OnPaint( PaintEventArgs e )
         {
-            Placement place = Placement;
             // Inside a menu the separator is drawn as a menu line; elsewhere it follows the
             // owner's orientation, so Owner must not be null here.
-            if( place == Placement.Menu ){
+            if( Placement == Placement.Menu ){
                 DockManager.DefaultRenderer.DrawMenuSeparator( e, ClientRectangle );
             }
             else{
@@ -37,17 +36,13 @@ namespace DockingFrames{/* namespace declaration start */
         /// <returns>the height</returns>
         public override Size GetPreferredSize( Size constraints )
         {
-            // This returns the full size, not only the height. In a menu it is 1 by 1, since the
-            // owner stretches it across the menu's width.
-            Placement place = Placement;
-            if( place == Placement.Menu ){
+            // In a menu it is 1 by 1, since the owner stretches it across the menu's width.
+            if( Placement == Placement.Menu ){
                 return new Size( MENUHEIGHT, MENUHEIGHT );
             }
             else if( Vertical ){
-                // In vertical mode the separator is the default control height wide and WIDTH (7)
-                // pixels tall, the horizontal size turned on its side.
-                Size size = ToolBarControl.DEFAULTSIZE;
-                return new Size( size.Height, WIDTH );
+                // In vertical mode the horizontal size is turned on its side.
+                return new Size( ToolBarControl.DEFAULTSIZE.Height, WIDTH );
             }
             else{
                 return new Size( WIDTH, ToolBarControl.DEFAULTSIZE.Height );
@@ -65,6 +60,6 @@ namespace DockingFrames{/* namespace declaration start */
                 return true;
             }
         }
-    }/* namespace declaration end */
+    }
 
 }

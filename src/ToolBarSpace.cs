@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-namespace DockingFrames{/* namespace declaration start */
+namespace DockingFrames{
 
     /// <summary>
     /// Free Space in a <see cref="ToolBarControl"/>
@@ -65,6 +65,6 @@ namespace DockingFrames{/* namespace declaration start */
                 PerformLayout();
             }
         }
-    }/* namespace declaration end */
+    }
 
 }

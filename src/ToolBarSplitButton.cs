@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 using DockingFrames.CommandManager;
 
-namespace DockingFrames{/* namespace declaration start */
+namespace DockingFrames{
 
     /// <summary>
     /// A special kind of a <see cref="ToolBarDropDownButton"/>.<br/>
@@ -20,11 +20,6 @@ namespace DockingFrames{/* namespace declaration start */
         /// The state of the core of this button
         /// </summary>
         private ButtonState _statebtn;
-
-        /// <summary>
-        /// Informs observers that this button was pressed
-        /// </summary>
-        private EventHandler _onclick;
 
         /// <summary>
         /// Creates a new field
@@ -92,9 +87,7 @@ namespace DockingFrames{/* namespace declaration start */
         }
 
         /// <summary>
-        /// Tells the click target from the arrow. For example, a toolbar button 40 wide has its
-        /// button part at x below 28; the default branch, menus included, uses the menu arrow
-        /// width.
+        /// Tells the click target from the arrow.
         /// </summary>
         private bool IsButtonArea( Point loc )
         {
@@ -155,13 +148,11 @@ namespace DockingFrames{/* namespace declaration start */
                 _statebtn = ButtonState.Checked;
                 Refresh();
 
-                Rectangle bounds = ClientRectangle;
-                if( bounds.Contains( e.Location ) ){
-                    // This test always uses DROPWIDTH, even for menu items.
+                if( ClientRectangle.Contains( e.Location ) ){
                     if( e.X <= Bounds.Width - DROPWIDTH ){
                         Command.DoClick();
-                        if ( _onclick != null ){
-                            _onclick( this, EventArgs.Empty );
+                        if ( Clicked != null ){
+                            Clicked( this, EventArgs.Empty );
                         }
                     }
                 }
@@ -182,7 +173,7 @@ namespace DockingFrames{/* namespace declaration start */
         protected override void OnOwnerVisibleChanged( EventArgs e )
         {
             if( Owner != null && Owner.Visible ){
-                Command.AquireShortcut();
+                Command.AcquireShortcut();
             }
         }
 
@@ -201,29 +192,7 @@ namespace DockingFrames{/* namespace declaration start */
         /// <summary>
         /// Informs observers that this button was pressed
         /// </summary>
-        public event EventHandler Clicked
-        {
-            add{
-                EventHandler realValue;
-                EventHandler oldValue = _onclick;
-                do{
-                    realValue = oldValue;
-                    EventHandler newValue = (EventHandler)Delegate.Combine( realValue, value );
-                    oldValue = System.Threading.Interlocked.CompareExchange( ref _onclick, newValue, realValue );
-                }
-                while( oldValue != realValue );
-            }
-            remove{
-                EventHandler realValue;
-                EventHandler oldValue = _onclick;
-                do{
-                    realValue = oldValue;
-                    EventHandler newValue = (EventHandler)Delegate.Remove( realValue, value );
-                    oldValue = System.Threading.Interlocked.CompareExchange( ref _onclick, newValue, realValue );
-                }
-                while( oldValue != realValue );
-            }
-        }
-    }/* namespace declaration end */
+        public event EventHandler Clicked;
+    }
 
 }

@@ -12,28 +12,11 @@ namespace DockingFrames.CommandManager{
         private bool _istoggle;
         private bool _checked;
         private Keys _shortcut;
-        private EventHandler InnerClick;
 
         /// <summary>
         /// Fired when the command is started.
         /// </summary>
-        public event EventHandler Click {
-            // Lock-free add: retries until no other thread replaced the handler list in between.
-            add {
-            	EventHandler prev, next;
-            	do {
-            		prev = InnerClick;
-            		next = (EventHandler) Delegate.Combine(prev, value);
-            	} while (prev != System.Threading.Interlocked.CompareExchange(ref InnerClick, next, prev));
-            }
-            remove {
-            	EventHandler prev, next;
-            	do {
-            		prev = InnerClick;
-            		next = (EventHandler) Delegate.Remove(prev, value);
-            	} while (prev != System.Threading.Interlocked.CompareExchange(ref InnerClick, next, prev));
-            }
-        }
+        public event EventHandler Click;
 
         public override ToolBarCommandControl CreateInstance() {
             return new ToolBarButton( this );
@@ -89,10 +72,8 @@ namespace DockingFrames.CommandManager{
         /// Invokes all eventhandlers of <see cref="Click"/>.
         /// </summary>
         protected virtual void OnClick() {
-            // Copy is not taken, so a handler removed between check and call on another thread
-            // could cause a null call.
-            if (InnerClick != null)
-                InnerClick( this, EventArgs.Empty );
+            if (Click != null)
+                Click( this, EventArgs.Empty );
         }
 
         /// <summary>
@@ -123,7 +104,7 @@ namespace DockingFrames.CommandManager{
             }
         }
 
-        internal void AquireShortcut() {
+        internal void AcquireShortcut() {
             if (!DesignMode && _shortcut != Keys.None) {
                 Shortcuts.Set( this, _shortcut );
             }
@@ -133,8 +114,7 @@ namespace DockingFrames.CommandManager{
             get {
                 string tooltip = base.ToolTipText;
                 if (tooltip != null && _shortcut != Keys.None) {
-                    // E.g. tip "Save" with Ctrl+S gives "Save (Ctrl+S)"; no tip stays null even
-                    // with a shortcut.
+                    // Appends the shortcut in parentheses only when a tip text exists.
                     tooltip += " (" + new KeysConverter().ConvertToString( _shortcut ) + ")";
                 }
                 return tooltip;

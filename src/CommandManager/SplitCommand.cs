@@ -11,27 +11,11 @@ namespace DockingFrames.CommandManager{
     [DefaultEvent( "Click" )]
     public class SplitCommand : GroupCommand, IClickCommand {
         private Keys _shortcut;
-        private EventHandler InnerClick;
 
         /// <summary>
         /// Fired whenever this command is started.
         /// </summary>
-        public event EventHandler Click {
-            add {
-            	EventHandler prev, next;
-            	do {
-            		prev = InnerClick;
-            		next = (EventHandler) Delegate.Combine(prev, value);
-            	} while (prev != System.Threading.Interlocked.CompareExchange(ref InnerClick, next, prev));
-            }
-            remove {
-            	EventHandler prev, next;
-            	do {
-            		prev = InnerClick;
-            		next = (EventHandler) Delegate.Remove(prev, value);
-            	} while (prev != System.Threading.Interlocked.CompareExchange(ref InnerClick, next, prev));
-            }
-        }
+        public event EventHandler Click;
 
         public override ToolBarCommandControl CreateInstance() {
             return new ToolBarSplitButton( this );
@@ -55,7 +39,7 @@ namespace DockingFrames.CommandManager{
         /// Invokes all eventhandlers of <see cref="Click"/>.
         /// </summary>
         protected virtual void OnClick() {
-            if (InnerClick != null) InnerClick( this, EventArgs.Empty );
+            if (Click != null) Click( this, EventArgs.Empty );
         }
 
         /// <summary>
@@ -85,7 +69,7 @@ namespace DockingFrames.CommandManager{
             }
         }
 
-        internal void AquireShortcut() {
+        internal void AcquireShortcut() {
             if (!DesignMode && _shortcut != Keys.None)
                 Shortcuts.Set( this, _shortcut );
         }
