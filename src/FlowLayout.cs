@@ -35,7 +35,6 @@ namespace DockingFrames
             Point loc = location;
             Size actual = Size.Empty;
 
-            int start;
             int stop = 0;
 
             while (stop < controls.Count)
@@ -49,7 +48,7 @@ namespace DockingFrames
                 int max = 0;
                 int total = 0;
 
-                start = stop;
+                int start = stop;
                 for (stop = start; stop < controls.Count; stop++)
                 {
                     if (vertical)
@@ -62,8 +61,6 @@ namespace DockingFrames
                             break;
 
                         max = Math.Max(max, preferredSizes[stop].Width);
-                        // Line lengths are tracked with a running maximum, e.g. lines of 50 and 80
-                        // pixels give a main-axis size of 80.
                         actual.Height = Math.Max(actual.Height, total);
                     }
                     else

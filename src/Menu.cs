@@ -25,9 +25,9 @@ namespace DockingFrames {
 
             bool IMessageFilter.PreFilterMessage( ref Message m ) {
                 switch( m.Msg ) {
-                    case 0xA1: // WM_NCLBUTTONDOWN
-                    case 0xA4: // WM_NCRBUTTONDOWN
-                    case 0xA7: // WM_NCMBUTTONDOWN
+                    case Win32.WM_NCLBUTTONDOWN:
+                    case Win32.WM_NCRBUTTONDOWN:
+                    case Win32.WM_NCMBUTTONDOWN:
 
                     case Win32.WM_LBUTTONDOWN:
                     case Win32.WM_RBUTTONDOWN:
@@ -81,10 +81,9 @@ namespace DockingFrames {
 
             protected override void WndProc( ref Message m ) {
                 if( m.Msg == Win32.WM_NCACTIVATE ) {
-                    IntPtr ptr = m.WParam;
                     // A zero WParam would draw the owner's title bar as inactive; forcing it to 1
                     // keeps it looking active.
-                    if( ptr.ToInt32() == 0 ) {
+                    if( m.WParam.ToInt32() == 0 ) {
                         m.WParam = new IntPtr( 1 );
                     }
                 } else if( m.Msg == Win32.WM_ACTIVATEAPP ) {
@@ -227,7 +226,7 @@ namespace DockingFrames {
         }
 
         public void Show( Form ownerform, Point pt ) {
-            Show( ownerform != null ? ownerform : OwnerForm, new Rectangle( pt, Size.Empty ) );
+            Show( ownerform ?? OwnerForm, new Rectangle( pt, Size.Empty ) );
         }
 
         public void Show( Form ownerform, Rectangle ownerbounds ) {
@@ -259,9 +258,8 @@ namespace DockingFrames {
 
         /// <summary>
         /// Places the menu below the opener, or beside it when left-aligned, and flips it to the
-        /// other side when it would run past the screen's work area. For example, with a work area
-        /// bottom of 1000, an opener bottom of 900 and a menu height of 200, the menu opens above
-        /// at opener top minus 200, but never above the work area top.
+        /// other side when it would run past the screen's work area, but never past the work
+        /// area's top or left.
         /// </summary>
         private Point CalculateLocation() {
             Rectangle workarea = Screen.GetWorkingArea( _ownerbounds.Location );
@@ -299,12 +297,9 @@ namespace DockingFrames {
         /// layout sees only the client area.
         /// </summary>
         public override Size GetPreferredSize( Size proposedSize ) {
-            Size type;
+            Size clientSize = ConvertArea( new Rectangle( Point.Empty, proposedSize ), false ).Size;
 
-            Rectangle bounds = ConvertArea( new Rectangle( Point.Empty, proposedSize ), false );
-            type = bounds.Size;
-
-            return ConvertArea( new Rectangle( Point.Empty, ToolBarLayout.GetPreferredSize( this, type ) ), true ).Size;
+            return ConvertArea( new Rectangle( Point.Empty, ToolBarLayout.GetPreferredSize( this, clientSize ) ), true ).Size;
         }
 
         protected override void OnLayout( LayoutEventArgs levent ) {
@@ -389,7 +384,7 @@ namespace DockingFrames {
         /// Any click closes the menu, except a click on a drop-down button that has items, its own
         /// or its shared command's, which leaves this menu open to host the submenu.
         /// </summary>
-        protected override void OnClickedItem( Frame.IMouseTargetClickedEventArgs e ) {
+        protected override void OnClickedItem( IMouseTargetClickedEventArgs e ) {
             ToolBarDropDownButton drop = e.ClickedItem as ToolBarDropDownButton;
             if( drop == null || (drop.OwnItems ? drop.ToolBarControls.Count : drop.Command.Commands.Count) == 0 )
                 Hide();

@@ -30,24 +30,22 @@ namespace DockingFrames
                     preferredSizes[i] = controls[i].GetPreferredSize(owner.ButtonConstraints);
             }
 
-            Size actual = new Size( 0, 0 );
+            Size actual = Size.Empty;
             int end = 0;
             for( ; end<controls.Count; end++ ){
                 if( !controls[end].Visible )
                     continue;
                 
-                // The gap is already in the running height, so three 20 pixel items reach 63
-                // before the fourth is tested.
+                // The gap is already in the running height.
                 if( actual.Height + preferredSizes[end].Height > size.Height )
                     break;
 
                 actual.Width = Math.Max( actual.Width, preferredSizes[end].Width );
                 actual.Height += preferredSizes[end].Height+1;
             }
-            // Removes the gap added after the last item, e.g. 63 becomes 62; with nothing placed
-            // the height stays 0.
+            // Removes the gap added after the last item; with nothing placed the height stays 0.
             if( actual.Height > 0 )
-                actual.Height = actual.Height - 1;
+                actual.Height -= 1;
 
             if( perform ){
                 Point loc = location;

@@ -104,13 +104,13 @@ namespace DockingFrames {
                     for( int i = 0; i < step && i + index < controls.Count; i++ ) {
                         IToolBarControl ctl = controls[i + index];
                         if( ctl.Visible ) {
-                            Rectangle add = new Rectangle( Point.Empty, prefsizes[i + index] );
+                            Rectangle bounds = new Rectangle( Point.Empty, prefsizes[i + index] );
                             if( vertical )
-                                add.Y = move + (orthoresult - add.Height) / 2;
+                                bounds.Y = move + (orthoresult - bounds.Height) / 2;
                             else
-                                add.X = move + (orthoresult - add.Width) / 2;
+                                bounds.X = move + (orthoresult - bounds.Width) / 2;
 
-                            ctl.SetBounds( add );
+                            ctl.SetBounds( bounds );
                         }
                     }
                 }
@@ -129,8 +129,7 @@ namespace DockingFrames {
                 }
             }
 
-            // A docked bar adds 2 to each line plus 1 in total as spacing. For example, with two
-            // lines of 22 the cross size is 1 + 24 + 24 = 49.
+            // A docked bar adds 2 to each line plus 1 in total as spacing.
             int linestotal = 0;
             if( !owner.IsFloating ) {
                 for( int i = 0; i < linesizes.Length; i++ )
@@ -152,28 +151,28 @@ namespace DockingFrames {
                 for( int i = 0; i < index && i < controls.Count; i++ ) {
                     IToolBarControl control = controls[i];
                     if( control.Visible ) {
-                        Rectangle add = new Rectangle( control.Bounds.Location, prefsizes[i] );
+                        Rectangle bounds = new Rectangle( control.Bounds.Location, prefsizes[i] );
 
                         if( control is IToolBarSpanControl && ((IToolBarSpanControl)control).Stretch ) {
                             if( vertical ) {
-                                add.X = start;
-                                add.Width = linestotal - 2;
+                                bounds.X = start;
+                                bounds.Width = linestotal - 2;
                             } else {
-                                add.Y = start;
-                                add.Height = linestotal - 2;
+                                bounds.Y = start;
+                                bounds.Height = linestotal - 2;
                             }
 
-                            control.SetBounds( add );
+                            control.SetBounds( bounds );
 
                             curline = 0;
                             move = start;
                         } else {
                             if( vertical )
-                                add.X = move + (linesizes[curline] - add.Width) / 2;
+                                bounds.X = move + (linesizes[curline] - bounds.Width) / 2;
                             else
-                                add.Y = move + (linesizes[curline] - add.Height) / 2;
+                                bounds.Y = move + (linesizes[curline] - bounds.Height) / 2;
 
-                            control.SetBounds( add );
+                            control.SetBounds( bounds );
 
                             move += linesizes[curline];
 

@@ -100,7 +100,7 @@ namespace DockingFrames{
                 Point mouse = PointToClient( Control.MousePosition );
                 Cursor c = Cursor.Current;
                 // Moves the tip below the cursor image: cursor height minus hotspot gives the
-                // pixels under the pointer tip, e.g. 32 - 10 = 22.
+                // pixels under the pointer tip.
                 if (c != null)
                     mouse.Y += (c.Size.Height - c.HotSpot.Y);
 
@@ -162,9 +162,7 @@ namespace DockingFrames{
         /// area, then converts back to outer size including caption and border.
         /// </summary>
         public override Size GetPreferredSize( Size proposedSize ) {
-            Size suggestedPartitionSize;
-            Rectangle r = ConvertArea( new Rectangle( new Point( 0, 0 ), proposedSize ), false );
-            suggestedPartitionSize = r.Size;
+            Size suggestedPartitionSize = ConvertArea( new Rectangle( new Point( 0, 0 ), proposedSize ), false ).Size;
 
             Size preferredPartitionSize = ToolBarLayout.GetPreferredSize( this, suggestedPartitionSize );
 
@@ -173,7 +171,7 @@ namespace DockingFrames{
 
         protected override void OnLayout( LayoutEventArgs levent ) {
             // Grip and extension button claim the edges here, and ContentPadding reserves the same
-            // 7 and 13 pixels, so both must change together.
+            // room for them.
             Rectangle area = CoreRectangle;
 
             // grip and extension button
@@ -182,19 +180,18 @@ namespace DockingFrames{
                 // horizontal bars put them left and right.
                 if (Vertical) {
                     if (_gripvisible) {
-                        _grip.Bounds = new Rectangle( area.Location, new Size( area.Width, 7 ) );
+                        _grip.Bounds = new Rectangle( area.Location, new Size( area.Width, Grip.WIDTH ) );
                     }
                     if (_extensionbtnvisible) {
-                        // 13 matches ExtensionButton.WIDTH.
-                        _extensionbtn.Bounds = new Rectangle( area.X, area.Bottom - 13, area.Width, 13 );
+                        _extensionbtn.Bounds = new Rectangle( area.X, area.Bottom - ExtensionButton.WIDTH, area.Width, ExtensionButton.WIDTH );
                     }
                 }
                 else {
                     if (_gripvisible) {
-                        _grip.Bounds = new Rectangle( area.Location, new Size( 7, area.Height ) );
+                        _grip.Bounds = new Rectangle( area.Location, new Size( Grip.WIDTH, area.Height ) );
                     }
                     if (_extensionbtnvisible) {
-                        _extensionbtn.Bounds = new Rectangle( area.Right - 13, area.Y, 13, area.Height );
+                        _extensionbtn.Bounds = new Rectangle( area.Right - ExtensionButton.WIDTH, area.Y, ExtensionButton.WIDTH, area.Height );
                     }
                 }
             }
@@ -235,7 +232,7 @@ namespace DockingFrames{
         }
 
         /// <summary>
-        /// Space the layout must leave free for the grip (7) and extension button (13); zero when
+        /// Space the layout must leave free for the grip and extension button; zero when
         /// floating, since those are then neither drawn nor hit-tested.
         /// </summary>
         public virtual Padding ContentPadding {
@@ -245,15 +242,15 @@ namespace DockingFrames{
                 if (!IsFloating) {
                     if (_gripvisible) {
                         if (Vertical)
-                            result.Top = 7;
+                            result.Top = Grip.WIDTH;
                         else
-                            result.Left = 7;
+                            result.Left = Grip.WIDTH;
                     }
                     if (_extensionbtnvisible) {
                         if (Vertical)
-                            result.Bottom = 13;
+                            result.Bottom = ExtensionButton.WIDTH;
                         else
-                            result.Right = 13;
+                            result.Right = ExtensionButton.WIDTH;
                     }
                 }
 
@@ -339,8 +336,7 @@ namespace DockingFrames{
         public int Lines {
             get { return _lines; }
             set {
-                // Clamps to 1..4, e.g. 0 becomes 1 and 7 becomes 4; an unchanged value skips the
-                // relayout.
+                // Clamps to 1..4; an unchanged value skips the relayout.
                 value = Math.Max( 1, Math.Min( 4, value ) );
                 if (value == _lines)
                     return;
@@ -543,7 +539,7 @@ namespace DockingFrames{
         /// </summary>
         private class ExtensionButton : IMouseTarget {
             /// <summary>
-            /// Side length in pixels; ToolBar layout and padding use the same 13.
+            /// Side length in pixels.
             /// </summary>
             public const int WIDTH = 13;
 

@@ -17,7 +17,7 @@ namespace DockingFrames {
             Control.KeyDown += new KeyEventHandler( cmb_KeyDown );
             Control.KeyPress += new KeyPressEventHandler( cmb_KeyPress );
             Control.KeyUp += new KeyEventHandler( cmb_KeyUp );
-            Control.TextChanged += new EventHandler( cmd_TextChanged );
+            Control.TextChanged += new EventHandler( cmb_TextChanged );
         }
 
         private void cmb_SelectedIndexChanged( object sender, EventArgs e ) {
@@ -40,7 +40,7 @@ namespace DockingFrames {
                 KeyUp( this, e );
         }
 
-        private void cmd_TextChanged( object sender, EventArgs e ) {
+        private void cmb_TextChanged( object sender, EventArgs e ) {
             if( TextChanged != null )
                 TextChanged( this, e );
         }
@@ -102,13 +102,10 @@ namespace DockingFrames {
         [DefaultValue( -1 )]
         public int SelectedIndex {
             get {
-                // The cast makes the call go through ListControl.SelectedIndex, the virtual
-                // member, and not the new member a derived combo type such as FontComboBox might
-                // declare.
-                return ((ListControl)Control).SelectedIndex;
+                return Control.SelectedIndex;
             }
             set {
-                ((ListControl)Control).SelectedIndex = value;
+                Control.SelectedIndex = value;
             }
         }
 

@@ -165,8 +165,7 @@ namespace DockingFrames{
 		/// <param name="newbounds">The new bounds</param>
 		/// <returns>true if <see cref="Bounds"/> changed</returns>
 		protected virtual Boolean SetBoundsCore( Rectangle newbounds ){
-			// Negative sizes are clamped to zero, e.g. width -5 becomes 0; the equality check then
-			// follows on the clamped value.
+			// Negative sizes are clamped to zero before the equality check.
 			newbounds.Width = Math.Max( newbounds.Width, 0 );
 			newbounds.Height = Math.Max( newbounds.Height, 0 );
 
@@ -339,7 +338,6 @@ namespace DockingFrames{
 		/// <returns>to Serialize size?</returns>
 		[EditorBrowsable( EditorBrowsableState.Never )]
 	    public virtual Boolean ShouldSerializeSize(){
-		    // With the default 23 by 22, the size is left out of designer code.
 		    return Size != DEFAULTSIZE;
 		}
 

@@ -61,17 +61,17 @@ namespace DockingFrames {
             proposedSize.Width -= padding.Horizontal;
             proposedSize.Height -= padding.Vertical;
 
-            Size type = Size.Empty;
+            Size minimum = Size.Empty;
             // The first visible control's preferred size sets a minimum, so the proposal is always
             // big enough to hold at least one item. If no control is visible, the minimum is zero.
             foreach( IToolBarControl control in owner.ToolBarControls ) {
                 if( control.Visible ) {
-                    type = control.GetPreferredSize( owner.ButtonConstraints );
+                    minimum = control.GetPreferredSize( owner.ButtonConstraints );
                     break;
                 }
             }
 
-            proposedSize = new Size( Math.Max( type.Width, proposedSize.Width ), Math.Max( type.Height, proposedSize.Height ) );
+            proposedSize = new Size( Math.Max( minimum.Width, proposedSize.Width ), Math.Max( minimum.Height, proposedSize.Height ) );
 
 
             // This is a trial run only: nothing is moved, and the padding is added back to the

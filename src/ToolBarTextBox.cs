@@ -16,36 +16,35 @@ namespace DockingFrames {
         /// </summary>
         public ToolBarTextBox()
             : base() {
-            Control.KeyDown += new KeyEventHandler( cmb_KeyDown );
-            Control.KeyPress += new KeyPressEventHandler( cmb_KeyPress );
-            Control.KeyUp += new KeyEventHandler( cmb_KeyUp );
-            Control.TextChanged += new EventHandler( cmb_TextChanged );
+            Control.KeyDown += new KeyEventHandler( textBox_KeyDown );
+            Control.KeyPress += new KeyPressEventHandler( textBox_KeyPress );
+            Control.KeyUp += new KeyEventHandler( textBox_KeyUp );
+            Control.TextChanged += new EventHandler( textBox_TextChanged );
         }
 
-        private void cmb_KeyDown(object sender, KeyEventArgs e) {
-            if( _keydown != null )
-                _keydown( this, e );
+        private void textBox_KeyDown(object sender, KeyEventArgs e) {
+            if( KeyDown != null )
+                KeyDown( this, e );
         }
 
-        private void cmb_KeyPress(object sender, KeyPressEventArgs e) {
-            if( _keypress != null )
-                _keypress( this, e );
+        private void textBox_KeyPress(object sender, KeyPressEventArgs e) {
+            if( KeyPress != null )
+                KeyPress( this, e );
         }
 
-        private void cmb_KeyUp(object sender, KeyEventArgs e) {
-            if( _keyup != null )
-                _keyup( this, e );
+        private void textBox_KeyUp(object sender, KeyEventArgs e) {
+            if( KeyUp != null )
+                KeyUp( this, e );
         }
 
-        private void cmb_TextChanged(object sender, EventArgs e) {
-            if( _textchanged != null )
-                _textchanged( this, e );
+        private void textBox_TextChanged(object sender, EventArgs e) {
+            if( TextChanged != null )
+                TextChanged( this, e );
         }
 
         
         /// <summary>
-        /// Hides any inherited Text and reads and writes the hosted TextBox directly, so the host
-        /// keeps no copy of its own.
+        /// The text of the hosted TextBox.
         /// </summary>
         [Localizable( true )]
         public string Text {
@@ -64,35 +63,12 @@ namespace DockingFrames {
             return !string.IsNullOrEmpty( Text );
         }
 
-        /// <summary>
-        /// Handlers live in private fields rather than on the inner control, so removing a handler
-        /// here never touches the TextBox's own subscriptions.
-        /// </summary>
-        public event KeyEventHandler KeyDown {
-            add { _keydown += value; }
-            remove { _keydown -= value; }
-        }
-        private KeyEventHandler _keydown;
+        public event KeyEventHandler KeyDown;
 
-        public event KeyEventHandler KeyUp {
-            add { _keyup += value; }
-            remove { _keyup -= value; }
-        }
-        private KeyEventHandler _keyup;
+        public event KeyEventHandler KeyUp;
 
+        public event KeyPressEventHandler KeyPress;
 
-        public event KeyPressEventHandler KeyPress {
-            add { _keypress += value; }
-            remove { _keypress -= value; }
-        }
-        private KeyPressEventHandler _keypress;
-
-
-
-        public event EventHandler TextChanged {
-            add { _textchanged += value; }
-            remove { _textchanged -= value; }
-        }
-        private EventHandler _textchanged;
+        public event EventHandler TextChanged;
     }
 }
