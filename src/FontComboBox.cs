@@ -30,7 +30,7 @@ namespace DockingFrames {
         protected override void OnMeasureItem( MeasureItemEventArgs e ) {
             if( e.Index >= 0 ) {
                 Font font;
-                if( (font = this.Items[e.Index] as Font) != null ) {
+                if( (font = Items[e.Index] as Font) != null ) {
                     SizeF size = e.Graphics.MeasureString( font.Name, font );
                     // The item height and width come from the measured font name, truncated to
                     // whole pixels.
@@ -45,7 +45,7 @@ namespace DockingFrames {
         protected override void OnDrawItem( DrawItemEventArgs e ) {
             if( e.Index >= 0 ) {
                 Font font;
-                if( (font = this.Items[e.Index] as Font) != null ) {
+                if( (font = Items[e.Index] as Font) != null ) {
                     Rectangle paintbounds = e.Bounds;
                     // One pixel narrower, so the highlight border's right edge is drawn inside the
                     // item bounds.
@@ -68,17 +68,17 @@ namespace DockingFrames {
         }
 
         private void SelectPreferred() {
-            for( int i = 0; i < this.Items.Count; i++ ) {
+            for( int i = 0; i < Items.Count; i++ ) {
                 Font font;
-                if( (font = this.Items[i] as Font) != null && font.Name == preferred ) {
-                    this.SelectedIndex = i;
+                if( (font = Items[i] as Font) != null && font.Name == preferred ) {
+                    SelectedIndex = i;
                     return;
                 }
             }
 
             // If the preferred font is absent, the first item is selected; with no items, this
             // sets -1 and nothing is selected.
-            this.SelectedIndex = Math.Min( this.Items.Count - 1, 0 );
+            SelectedIndex = Math.Min( Items.Count - 1, 0 );
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace DockingFrames {
         public void ListInstalledFonts() {
             // The font enumeration runs on a thread-pool thread. Results reach the control through
             // Invoke, and only if a handle exists by then.
-            new VoidDelegate( this.ListInstalledFontsCore ).BeginInvoke( null, null );
+            new VoidDelegate( ListInstalledFontsCore ).BeginInvoke( null, null );
         }
 
         private void ListInstalledFontsCore() {
@@ -106,8 +106,8 @@ namespace DockingFrames {
 
             // Without a handle, Invoke cannot marshal to the UI thread, so the list is dropped and
             // the fonts it holds are disposed.
-            if( this.IsHandleCreated )
-                this.Invoke( new ListDelegate( this.HandleList ), fonts );
+            if( IsHandleCreated )
+                Invoke( new ListDelegate( HandleList ), fonts );
             else
                 foreach( Font font in fonts )
                     font.Dispose();
@@ -115,13 +115,13 @@ namespace DockingFrames {
 
         private void HandleList( List<Font> fonts ) {
             // The control can be disposed between the Invoke call and its execution.
-            if( this.IsDisposed )
+            if( IsDisposed )
                 return;
 
             // The earlier Font items are disposed and replaced, so a repeated listing does not
             // leak them.
             Reset();
-            this.Items.AddRange( fonts.ToArray() );
+            Items.AddRange( fonts.ToArray() );
             SelectPreferred();
         }
 
@@ -131,13 +131,13 @@ namespace DockingFrames {
         public void Reset() {
             // The items own their Font objects, so each one is disposed before the list is
             // cleared.
-            for( int i = 0; i < this.Items.Count; i++ ) {
+            for( int i = 0; i < Items.Count; i++ ) {
                 Font font;
-                if( (font = this.Items[i] as Font) != null )
+                if( (font = Items[i] as Font) != null )
                     font.Dispose();
             }
 
-            this.Items.Clear();
+            Items.Clear();
         }
 
         /// <summary>
@@ -210,7 +210,7 @@ namespace DockingFrames {
         /// Gets the current selected font.
         /// </summary>
         public Font SelectedFont {
-            get { return this.SelectedItem as Font; }
+            get { return SelectedItem as Font; }
         }
     }
 }

@@ -15,7 +15,7 @@ namespace DockingFrames {
 	public class ListBox<T>:ScrollableControl {
         private ObjectList _items;
 		private int _selectedindex = -1;
-		private Rectangle drag = Rectangle.Empty;
+		private Rectangle _dragbox = Rectangle.Empty;
         private Size _fieldsize = new Size(80, 23);
         private int _suspendupdatecount;
 
@@ -180,20 +180,19 @@ namespace DockingFrames {
         private void DrawInsertMark(Graphics g, Rectangle rct, bool horizontal) {
             using (GraphicsPath path = new GraphicsPath()) {
                 if (horizontal) {
-                    // im is half the mark height; each end becomes a small arrow head pointing
-                    // toward the middle.
-                    int im = rct.Height / 2;
+                    // Each end becomes a small arrow head pointing toward the middle.
+                    int half = rct.Height / 2;
                     path.AddLines(new Point[] {
-                        new Point(rct.X+im-1, rct.Y+im),
+                        new Point(rct.X+half-1, rct.Y+half),
                         rct.Location,
                         new Point(rct.X, rct.Bottom),
-                        new Point(rct.X + im - 1, rct.Y+im+2)
+                        new Point(rct.X + half - 1, rct.Y+half+2)
                     });
                     path.AddLines(new Point[] {
-                        new Point(rct.Right - im + 1, rct.Y + im + 2),
+                        new Point(rct.Right - half + 1, rct.Y + half + 2),
                         new Point(rct.Right, rct.Bottom),
                         new Point(rct.Right, rct.Y),
-                        new Point(rct.Right - im + 1, rct.Y + im),
+                        new Point(rct.Right - half + 1, rct.Y + half),
                     });
                     path.CloseFigure();
                 }
@@ -254,8 +253,8 @@ namespace DockingFrames {
                 if (_selectedindex != -1) {
                     // The drag rectangle is centered on the press point in screen coordinates; a
                     // drag starts only once the mouse leaves it.
-                    drag = new Rectangle(MousePosition, SystemInformation.DragSize);
-                    drag.Offset(-drag.Width / 2, -drag.Height / 2);
+                    _dragbox = new Rectangle(MousePosition, SystemInformation.DragSize);
+                    _dragbox.Offset(-_dragbox.Width / 2, -_dragbox.Height / 2);
                 }
             }
         }
@@ -267,15 +266,15 @@ namespace DockingFrames {
         protected override void OnMouseMove(MouseEventArgs e) {
             base.OnMouseMove(e);
 
-            if (SelectedIndex != -1 && e.Button==MouseButtons.Left && !drag.Contains(MousePosition)) {
+            if (SelectedIndex != -1 && e.Button==MouseButtons.Left && !_dragbox.Contains(MousePosition)) {
 				T sel = SelectedItem;
                 // DoDragDrop blocks until the drop ends, so a drop onto this same list already
                 // inserts the item before the removal below runs.
-                DragDropEffects ef = DoDragDrop(new DragItemInfo<T>(sel, this), DragDropEffects.Move);
+                DragDropEffects effect = DoDragDrop(new DragItemInfo<T>(sel, this), DragDropEffects.Move);
 
                 // The removal uses SelectedIndex after the drop, which ObjectList.OnInsert has
                 // shifted if the item was inserted at or before it.
-                if (ef == DragDropEffects.Move)
+                if (effect == DragDropEffects.Move)
                     Items.RemoveAt(SelectedIndex);
             }
         }
@@ -285,21 +284,21 @@ namespace DockingFrames {
         /// </summary>
         /// <param name="drgevent">The DragDropEvents</param>
         protected override void OnDragOver(DragEventArgs drgevent) {
-            DragItemInfo<T> iinfo = drgevent.Data.GetData(typeof(DragItemInfo<T>)) as DragItemInfo<T>;
-            if (!AllowDrop || iinfo == null) {
+            DragItemInfo<T> info = drgevent.Data.GetData(typeof(DragItemInfo<T>)) as DragItemInfo<T>;
+            if (!AllowDrop || info == null) {
                 drgevent.Effect = DragDropEffects.None;
                 return;
             }
 			
             Point pos = PointToClient(new Point(drgevent.X, drgevent.Y));
-            int m = GetIndexAtPosition(pos.X, pos.Y);
+            int index = GetIndexAtPosition(pos.X, pos.Y);
 
-            Rectangle bnds = GetBoundsAtIndex(m);
+            Rectangle rowbounds = GetBoundsAtIndex(index);
             // Below the middle of a row, the insert point moves to after that row.
-            if (pos.Y > bnds.Y + bnds.Height / 2)
-                m++;
+            if (pos.Y > rowbounds.Y + rowbounds.Height / 2)
+                index++;
 
-            InsertAt = m;
+            InsertAt = index;
             drgevent.Effect = DragDropEffects.Move;
         }
 
@@ -316,11 +315,11 @@ namespace DockingFrames {
         /// </summary>
         /// <param name="drgevent">The DragDropEvents</param>
         protected override void OnDragDrop(DragEventArgs drgevent) {
-            DragItemInfo<T> iinfo = drgevent.Data.GetData(typeof(DragItemInfo<T>)) as DragItemInfo<T>;
-            if (iinfo!=null && drgevent.Effect == DragDropEffects.Move) {
+            DragItemInfo<T> info = drgevent.Data.GetData(typeof(DragItemInfo<T>)) as DragItemInfo<T>;
+            if (info!=null && drgevent.Effect == DragDropEffects.Move) {
                 // The target index is clamped into 0..Count, so a stale insert point still gives a
                 // legal position.
-                _items.Insert(Math.Max(0, Math.Min(_items.Count, _insertat)), iinfo.Item);
+                _items.Insert(Math.Max(0, Math.Min(_items.Count, _insertat)), info.Item);
                 InsertAt = -1;
             }
         }

@@ -106,14 +106,14 @@ namespace DockingFrames
             {
                 switch (type)
                 {
-                    case CaptionButtonType.Close: /* close */
+                    case CaptionButtonType.Close:
                         e.Graphics.DrawLine(pen, rct.X + 4, rct.Y + 6, rct.X + 10, rct.Y + 12);
                         e.Graphics.DrawLine(pen, rct.X + 5, rct.Y + 6, rct.X + 11, rct.Y + 12);
                         e.Graphics.DrawLine(pen, rct.X + 10, rct.Y + 6, rct.X + 4, rct.Y + 12);
                         e.Graphics.DrawLine(pen, rct.X + 11, rct.Y + 6, rct.X + 5, rct.Y + 12);
                         break;
 
-                    case CaptionButtonType.ContextMenu: /* context menu */
+                    case CaptionButtonType.ContextMenu:
                         e.Graphics.FillPolygon(pen.Brush, new Point[]{
                             new Point(rct.X + 4, rct.Y + 6),
                             new Point(rct.X + 13, rct.Y + 6),
@@ -237,14 +237,13 @@ namespace DockingFrames
 
         protected override void OnDrawGrip(PaintEventArgs e, Rectangle rct, bool vertical)
         {
-            using (SolidBrush brush = new SolidBrush(Color.Blue))
+            using (SolidBrush brush = new SolidBrush(_table.SeparatorA))
             {
                 if (vertical)
                 {
                     // Dots sit every 4 pixels, starting 4 pixels in and stopping 5 before the far
                     // edge; the darker dot is painted one pixel up and left of the lighter one and
-                    // partly covers it, giving a raised look. A bar 20 pixels long gets dots at 4,
-                    // 8 and 12.
+                    // partly covers it, giving a raised look.
                     for (int i = rct.X + 4; i < rct.Right - 5; i += 4)
                     {
                         brush.Color = _table.SeparatorA;
@@ -624,12 +623,9 @@ namespace DockingFrames
             using (LinearGradientBrush brush = CreateLinearBrush(rct, false, _table.FrameBackground, _table.ToolBarBackgroundC))
                 e.Graphics.FillRectangle(brush, rct);
 
-            // The corner fill colour is set to ToolBarBackgroundB before anything is filled, so
-            // the colour passed to the constructor is never used to draw.
-            using (SolidBrush border = new SolidBrush(_table.FrameBackground))
+            using (SolidBrush border = new SolidBrush(_table.ToolBarBackgroundB))
             {
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                border.Color = _table.ToolBarBackgroundB;
 
                 using (GraphicsPath path = new GraphicsPath())
                 {
@@ -654,8 +650,8 @@ namespace DockingFrames
             {
                 using (GraphicsPath path = new GraphicsPath())
                 {
-                    // The outline goes down the left side to an 8-pixel round corner at top left,
-                    // and up the right side to a round corner at bottom right; the path is filled
+                    // The outline goes up the left side to an 8-pixel round corner at top left,
+                    // and down the right side to a round corner at bottom right; the path is filled
                     // as a closed shape, so the top right and bottom left corners stay square.
                     path.AddLine(rct.X, rct.Bottom, rct.X, rct.Y + 4);
                     path.AddArc(rct.X, rct.Y, 8, 8, 180.0F, 90.0F);

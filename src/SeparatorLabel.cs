@@ -37,14 +37,13 @@ namespace DockingFrames {
             int align = (int)_align;
 
             // The low nibble of ContentAlignment holds the top row, the next the middle row, the
-            // next the bottom row; v is the row index. Example: MiddleCenter is 0x20, so v is 1
-            // (Center) and 0x20 >> 3 gives 4.
-            int v = (align & 0x0F) != 0 ? 0 : ((align & 0xF0) != 0 ? 1 : 2);
+            // next the bottom row.
+            int row = (align & 0x0F) != 0 ? 0 : ((align & 0xF0) != 0 ? 1 : 2);
 
-            // Shifting by v*4+1 maps the left, center and right bits of the row (1, 2, 4) to 0, 1
-            // and 2, the values of StringAlignment Near, Center and Far.
-            fmt.Alignment = (StringAlignment)(align >> (v * 4 + 1));
-            fmt.LineAlignment = (StringAlignment)v;
+            // Shifting by row*4+1 maps the left, center and right bits of the row (1, 2, 4) to 0,
+            // 1 and 2, the values of StringAlignment Near, Center and Far.
+            fmt.Alignment = (StringAlignment)(align >> (row * 4 + 1));
+            fmt.LineAlignment = (StringAlignment)row;
 
             return fmt;
         }
@@ -53,16 +52,13 @@ namespace DockingFrames {
 			// The text is wrapped in bar characters so that leading and trailing spaces are
 			// measured too; a null Text is measured as a single space.
 			string s = "|" + (Text == null ? " " : Text) + "|";
-			RectangleF boundsT = RectangleF.Empty;
 
 			using (StringFormat trimfmt = new StringFormat(fmt)) {
 				trimfmt.SetMeasurableCharacterRanges(new CharacterRange[] { new CharacterRange(0, s.Length)});
 				// The layout box is inset by one pixel on each side, so the measured bounds sit
 				// inside the control's border.
-				boundsT = gr.MeasureCharacterRanges(s, Font, (RectangleF)Rectangle.Inflate(ClientRectangle, -1, -1), trimfmt)[0].GetBounds(gr);
+				return gr.MeasureCharacterRanges(s, Font, Rectangle.Inflate(ClientRectangle, -1, -1), trimfmt)[0].GetBounds(gr);
 			}
-
-			return boundsT;
 		}
 
         /// <summary>
@@ -76,30 +72,30 @@ namespace DockingFrames {
 					e.Graphics.DrawString(Text, Font, br, ClientRectangle, fmt);
 				}
 
-				RectangleF boundsT = GetStringBounds(e.Graphics, fmt);
+				RectangleF textbounds = GetStringBounds(e.Graphics, fmt);
 
 				float ypos;
 				switch (fmt.LineAlignment) {
 					case StringAlignment.Far:
-						ypos = boundsT.Y;
+						ypos = textbounds.Y;
 						e.Graphics.DrawLine(SystemPens.ControlDark, 0, ypos, Width, ypos);
 						break;
 					case StringAlignment.Center:
 						// With centered rows the line runs through the middle of the text and
 						// stops one pixel short of either side, leaving the text itself clear.
-						ypos = boundsT.Y + boundsT.Height / 2;
+						ypos = textbounds.Y + textbounds.Height / 2;
 						
 						// Left-aligned text gets no segment on its left and right-aligned text
 						// none on its right, since there is no room there.
 						if(fmt.Alignment != StringAlignment.Near)
-							e.Graphics.DrawLine(SystemPens.ControlDark, 0, ypos, boundsT.X - 1, ypos);
+							e.Graphics.DrawLine(SystemPens.ControlDark, 0, ypos, textbounds.X - 1, ypos);
 
 						if(fmt.Alignment != StringAlignment.Far)
-							e.Graphics.DrawLine(SystemPens.ControlDark, Width, ypos, boundsT.Right + 1, ypos);
+							e.Graphics.DrawLine(SystemPens.ControlDark, Width, ypos, textbounds.Right + 1, ypos);
 						
 						break;
 					default:
-						ypos = boundsT.Bottom;
+						ypos = textbounds.Bottom;
 						e.Graphics.DrawLine(SystemPens.ControlDark, 0, ypos, Width, ypos);
 						break;
 				}

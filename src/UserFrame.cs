@@ -12,7 +12,7 @@ namespace DockingFrames {
 	[Designer( typeof( DockingFrames.Design.VoidDesigner ) )]
 	[ToolboxItem( true )]
 	public class UserFrame : DockingFrame {
-		private UserFramePageCollection _coll;
+		private UserFramePageCollection _pages;
 		private UserFramePage _selected;
 		private Menu _menu;
 		private Rectangle _navbounds;
@@ -23,7 +23,7 @@ namespace DockingFrames {
 		/// </summary>
 		private Size _prefcoresize = new Size( 160, 160 );
 		public UserFrame() {
-			_coll = new UserFramePageCollection( this );
+			_pages = new UserFramePageCollection( this );
 			_menu = new Menu();
 			_menu.VisibleChanged += new EventHandler( _menu_VisibleChanged );
 			// UserPaint and AllPaintingInWmPaint are required for the transparent back color set
@@ -87,7 +87,7 @@ namespace DockingFrames {
 			if( code == DragCode.Move ) {
 				return DragCode.None;
 			}
-			return base.GetDragCode( x, y );
+			return code;
 		}
 		protected override Control.ControlCollection CreateControlsInstance() {
 			// Swaps in a collection that accepts only UserFramePage controls and keeps pages, menu
@@ -138,7 +138,7 @@ namespace DockingFrames {
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public UserFramePageCollection Pages {
 			get {
-				return _coll;
+				return _pages;
 			}
 		}
 		/// <summary>

@@ -16,8 +16,6 @@ namespace DockingFrames{
 		/// <param name="owner">the one owning this collection</param>
 		/// <exception cref="ArgumentNullException">if owner is null</exception>
 		public UserFramePageCollection( UserFrame owner ){
-			// Every operation forwards to the owner's Controls, so a null owner would fail on
-			// first use rather than here.
 			if( owner == null )
 				throw new ArgumentNullException( "owner" );
 
@@ -158,7 +156,7 @@ namespace DockingFrames{
 				Add( (UserFramePage)value );
 				// The index is looked up after adding instead of using Count - 1, so the result is
 				// where Controls actually placed the page.
-				return IndexOf( (UserFramePage)value );
+				return IndexOf( value );
 			}
 			// Only pages may enter through the untyped IList path; anything else, including null,
 			// is rejected here.
