@@ -27,7 +27,7 @@ namespace DockingFrames {
 
             public void AssignHandle(Form mainform) {
                 if (mainform == null) return;
-                if (base.Handle != IntPtr.Zero) ReleaseHandle();
+                if (Handle != IntPtr.Zero) ReleaseHandle();
                 base.AssignHandle(mainform.Handle);
             }
 
@@ -38,12 +38,11 @@ namespace DockingFrames {
             /// </summary>
             protected override void WndProc(ref Message m) {
                 if (m.Msg == Win32.WM_ACTIVATEAPP) {
-					Message msg;
                     // Assignment, not comparison: HideFloats becomes true on deactivation and
                     // false on activation, and the deactivation branch runs only when it became
                     // true.
                     if (_owner.HideFloats = (m.WParam.ToInt32() == 0)) {
-                        msg = Message.Create(m.HWnd, Win32.WM_NCACTIVATE, IntPtr.Zero, IntPtr.Zero);
+                        Message msg = Message.Create(m.HWnd, Win32.WM_NCACTIVATE, IntPtr.Zero, IntPtr.Zero);
                         base.WndProc(ref msg);
                     }
                 } else if (m.Msg == Win32.WM_NCACTIVATE) {
@@ -359,8 +358,8 @@ namespace DockingFrames {
 
         private DockInfo CreateDockInfo(DockingFrame frame) {
             DockInfo info = new DockInfo();
-            DockingArea area;
-            if ((area = (frame.Parent as DockingArea)) != null) {
+            DockingArea area = frame.Parent as DockingArea;
+            if (area != null) {
                 info.DockGuid = area.Guid;
                 info.Location = frame.PreferredLocation;
             } else {

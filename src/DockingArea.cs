@@ -57,33 +57,33 @@ namespace DockingFrames {
         /// </summary>
         private class LocationList<T> : IEnumerable<T> {
             private List<T> _list;
-            private List<int> _index;
+            private List<int> _keys;
             private bool _y;
 
             public LocationList( bool y ) {
                 _list = new List<T>();
-                _index = new List<int>();
+                _keys = new List<int>();
                 _y = y;
             }
 
             /// <summary>
             /// Binary search over the sorted keys. On an exact match it returns that index.
-            /// Otherwise it returns -1 when signal is true, or the insertion point (min) when
-            /// signal is false. For keys [10, 30] and loc 20, the insertion point is 1.
+            /// Otherwise it returns -1 when exactOnly is true, or the insertion point (min) when
+            /// exactOnly is false.
             /// </summary>
-            private int search( int loc, bool signal ) {
+            private int search( int loc, bool exactOnly ) {
                 int min = 0, max = _list.Count - 1;
                 while( max >= min ) {
                     int pos = min + (max - min) / 2;
-                    if( loc == _index[pos] )
+                    if( loc == _keys[pos] )
                         return pos;
 
-                    if( loc > _index[pos] )
+                    if( loc > _keys[pos] )
                         min = pos + 1;
                     else
                         max = pos - 1;
                 }
-                if( signal )
+                if( exactOnly )
                     return -1;
 
                 return min;
@@ -95,7 +95,7 @@ namespace DockingFrames {
                 // Items and keys are inserted at the same index so the two lists stay parallel.
                 // Equal keys go in at the index of the match, ahead of the existing entry.
                 _list.Insert( index, value );
-                _index.Insert( index, val );
+                _keys.Insert( index, val );
             }
 
             /// <summary>
@@ -203,7 +203,6 @@ namespace DockingFrames {
 
                 // The line is as thick as the thickest frame at its final length.
                 int thickness = 0;
-                // Maximum pass
                 for( int i = 0; i < _frames.Count; i++ ) {
                     if( _vertical )
                         thickness = Math.Max( thickness, _frames[i].GetPreferredSize( new Size( 0, preflen[i] ) ).Width );
@@ -300,7 +299,7 @@ namespace DockingFrames {
             foreach( Control con in this.Controls ) {
                 if( con.Visible ) {
                     if( con is ToolFrame ) {
-                        rest.Frames.Add( (ToolFrame)con, ((DockingFrame)con).PreferredLocation );
+                        rest.Frames.Add( (DockingFrame)con, ((DockingFrame)con).PreferredLocation );
                     }
                     else {
                         Line found = null;
@@ -497,8 +496,8 @@ namespace DockingFrames {
                 // The area is removed from the old manager before it is added to the new one, so
                 // it is never listed in both.
                 if( oldManager != null ) {
-                    int index;
-                    if( (index = oldManager.DockAreas.IndexOf( this )) != -1 )
+                    int index = oldManager.DockAreas.IndexOf( this );
+                    if( index != -1 )
                         oldManager.DockAreas.RemoveAt( index );
 
                 }

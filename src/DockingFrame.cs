@@ -70,29 +70,27 @@ namespace DockingFrames {
 		/// updates the caption-buttons
 		/// </summary>
 		protected virtual void CaptionLayout() {
-			// pnt1 is the right end of the caption and pnt2 the left end; both sit on the
-			// caption's vertical middle, above the core area, so Far controls grow leftward from
-			// pnt1 and Near controls rightward from pnt2.
-			Point pnt1 = PointToCore( new Point( CoreSize.Width, -1 - CaptionHeight / 2 ) );
-			Point pnt2 = PointToCore( new Point( 0, -1 - CaptionHeight / 2 ) );
-			CaptionControl last = null;
-			CaptionControl.Alignment align;
+			// Both ends sit on the caption's vertical middle, above the core area, so Far controls
+			// grow leftward from farEnd and Near controls rightward from nearEnd.
+			Point farEnd = PointToCore( new Point( CoreSize.Width, -1 - CaptionHeight / 2 ) );
+			Point nearEnd = PointToCore( new Point( 0, -1 - CaptionHeight / 2 ) );
+			CaptionControl stretch = null;
 			foreach( CaptionControl control in _captioncontrols ) {
-				align = control.GetAlignment();
+				CaptionControl.Alignment align = control.GetAlignment();
 				// Only the first Stretch control takes the leftover width; any later one is laid
 				// out as Near.
-				if( align == CaptionControl.Alignment.Stretch && last != null ) {
+				if( align == CaptionControl.Alignment.Stretch && stretch != null ) {
 					align = CaptionControl.Alignment.Near;
 				}
 				switch( align ) {
 					case CaptionControl.Alignment.Near: {
-						control.Location = new Point( pnt2.X, pnt2.Y - control.Size.Height / 2 );
-						pnt2.X += control.Size.Width;
+						control.Location = new Point( nearEnd.X, nearEnd.Y - control.Size.Height / 2 );
+						nearEnd.X += control.Size.Width;
 						break;
 					}
 					case CaptionControl.Alignment.Far: {
-						pnt1.X -= control.Size.Width;
-						control.Location = new Point( pnt1.X, pnt1.Y - control.Size.Height / 2 );
+						farEnd.X -= control.Size.Width;
+						control.Location = new Point( farEnd.X, farEnd.Y - control.Size.Height / 2 );
 						break;
 					}
 					// Custom controls are not moved here; the owning frame positions them after
@@ -101,19 +99,18 @@ namespace DockingFrames {
 						break;
 					}
 					default: {
-						last = control;
+						stretch = control;
 						break;
 					}
 				}
 			}
 			// The stretch control is placed once all Near and Far controls are placed, so it fills
-			// the gap between them. With a caption 200 wide, Near controls 30 wide and Far
-			// controls 17 wide, it gets 200 - 17 - 30 = 153, and never less than zero.
-			if( last != null ) {
-				Size size = last.Size;
-				last.Location = new Point( pnt2.X, pnt2.Y - size.Height / 2 );
-				size.Width = Math.Max( 0, pnt1.X - pnt2.X );
-				last.Size = size;
+			// the gap between them, and never less than zero.
+			if( stretch != null ) {
+				Size size = stretch.Size;
+				stretch.Location = new Point( nearEnd.X, nearEnd.Y - size.Height / 2 );
+				size.Width = Math.Max( 0, farEnd.X - nearEnd.X );
+				stretch.Size = size;
 			}
 		}
 		protected override void OnBorderTrack( DragCode segment, Point start, Point current ) {
@@ -276,22 +273,20 @@ namespace DockingFrames {
 				if( value == _dockmanager ) {
 					return;
 				}
-				DockManager might = _dockmanager;
+				DockManager oldManager = _dockmanager;
 				// The field is set before the manager lists are touched, so a manager that sets
 				// this property back while adding or removing the frame hits the early return
 				// instead of recursing.
-				_dockmanager = value; // prevents loop
-				// perform tasks
-				if( might != null ) {
-					might.HideFloatsChanged -= new EventHandler( _dockmanager_HideFloatsChanged );
-					int index;
+				_dockmanager = value;
+				if( oldManager != null ) {
+					oldManager.HideFloatsChanged -= new EventHandler( _dockmanager_HideFloatsChanged );
 					// Removal from the old manager happens before the add to the new one, and the
 					// Contains check keeps the frame listed only once.
-					if( ( index = might.DockingFrames.IndexOf( this ) ) != -1 ) {
-						might.DockingFrames.RemoveAt( index );
+					int index = oldManager.DockingFrames.IndexOf( this );
+					if( index != -1 ) {
+						oldManager.DockingFrames.RemoveAt( index );
 					}
 				}
-				// perform tasks
 				if( _dockmanager != null ) {
 					_dockmanager.HideFloatsChanged += new EventHandler( _dockmanager_HideFloatsChanged );
 					if( !_dockmanager.DockingFrames.Contains( this ) ) {
@@ -412,12 +407,10 @@ namespace DockingFrames {
 			/// placed by the owner.
 			/// </summary>
 			public enum Alignment {
-				// these values define the position here
 				Near = 0,
 				Far = 1,
 				Stretch = 2,
 				Custom = 3,
-				// owner is responsible
 			}
 		}
 		protected class Grip : CaptionControl {

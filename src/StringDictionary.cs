@@ -28,10 +28,7 @@ namespace DockingFrames {
                 reader.ReadStartElement("item");
                 string key = reader.ReadElementString("key");
 
-				V value ;
-				// Value types cannot be built with new V() here; they would read into a default
-				// copy.
-				value = (typeof(V).IsValueType ? (V) default(V) : new V());
+                V value = new V();
                 // The value reads its own value element, as under the XML serializer.
                 value.ReadXml(reader);
 
