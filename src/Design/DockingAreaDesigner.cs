@@ -19,7 +19,7 @@ namespace DockingFrames.Design {
             DockingArea owner = (DockingArea)component;
             
             // Runs after base initialization so GetService can reach the designer host.
-            findDock( owner );
+            FindDock( owner );
             
             // A guid is assigned once; an area that already has one, for example after reloading a
             // saved form, keeps it.
@@ -27,16 +27,16 @@ namespace DockingFrames.Design {
                 owner.Guid = Guid.NewGuid().ToString();
         }
             
-        private void findDock( DockingArea owner ){
+        private void FindDock( DockingArea owner ){
             IDesignerHost host = (IDesignerHost)GetService( typeof( IDesignerHost ) );
             
             // Takes the first DockManager found in the container; if there is none, DockManager
             // stays null.
             if( owner.DockManager == null ){
                 foreach( IComponent component in host.Container.Components ){
-                    DockManager dock = component as DockManager;
-                    if( dock != null ){
-                        owner.DockManager = dock;
+                    DockManager manager = component as DockManager;
+                    if( manager != null ){
+                        owner.DockManager = manager;
                         break;
                     }
                 }    
@@ -87,16 +87,16 @@ namespace DockingFrames.Design {
                 path.CloseFigure();
                 path.Transform( transform );
 
-                using( LinearGradientBrush border = new LinearGradientBrush(
+                using( LinearGradientBrush brush = new LinearGradientBrush(
                     new Point( 0, 0 ), new Point( 1, 0 ), Color.FromArgb( 239, 243, 255 ), Color.FromArgb( 198, 219, 255 ) ) ) {
                     // Maps the unit gradient from (0,0) to (1,0) onto the tab's 50-unit length,
                     // then applies the same transform as the path so the colours follow the tab.
                     using( Matrix rotate = new Matrix( 0, 50, 1, 0, 0, 0 ) ) {
                         rotate.Multiply( transform, MatrixOrder.Append );
-                        border.Transform = rotate;
+                        brush.Transform = rotate;
                     }
 
-                    pe.Graphics.FillPath( border, path );
+                    pe.Graphics.FillPath( brush, path );
 
                     using( Pen pen = new Pen( Color.FromArgb( 0, 60, 116 ) ) ) {
                         pe.Graphics.DrawPath( pen, path );
@@ -116,7 +116,7 @@ namespace DockingFrames.Design {
                     } );
                     path.Transform( transform );
 
-                    border.LinearColors = new Color[]{
+                    brush.LinearColors = new Color[]{
                     Color.FromArgb( 66, 97, 165 ),
                     Color.FromArgb( 10, 15, 25 )
                 };
@@ -125,12 +125,12 @@ namespace DockingFrames.Design {
                     // the arrow's own span.
                     using( Matrix rotate = new Matrix( 0, 6, 1, 0, 0, 22 ) ) {
                         rotate.Multiply( transform, MatrixOrder.Append );
-                        border.Transform = rotate;
+                        brush.Transform = rotate;
                     }
 
                     pe.Graphics.DrawPath( Pens.White, path );
                     pe.Graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                    pe.Graphics.FillPath( border, path );
+                    pe.Graphics.FillPath( brush, path );
                 }
             }
         }

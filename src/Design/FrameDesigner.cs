@@ -22,18 +22,18 @@ namespace DockingFrames.Design{
 			// Outline the display area, not the client area, so the dashed frame marks where child
 			// controls are laid out.
 			Rectangle area = Control.DisplayRectangle;
-			using( Pen targetPen = new Pen( SystemColors.ControlDark, 1f ) ){	
+			using( Pen pen = new Pen( SystemColors.ControlDark, 1f ) ){	
 				if( DrawGrid )
 					ControlPaint.DrawGrid( pe.Graphics, area, GridSize, Control.BackColor );
 			
-				targetPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-				targetPen.DashPattern = new float[]{ 3, 2 };
+				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+				pen.DashPattern = new float[]{ 3, 2 };
 
 				// DrawRectangle covers Width+1 by Height+1 pixels, so shrink by one to keep the
 				// right and bottom edges visible.
 				area.Height--;
 				area.Width--;
-				pe.Graphics.DrawRectangle( targetPen, area );
+				pe.Graphics.DrawRectangle( pen, area );
 			}
 		}
 	}

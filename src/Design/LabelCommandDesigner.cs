@@ -6,7 +6,7 @@ using DockingFrames.Properties;
 
 namespace DockingFrames.Design {
 	/// <summary>
-	/// Designer for the <code>LabelCommand<code> class, can init new components, such that the image
+	/// Designer for the <code>LabelCommand</code> class, can init new components, such that the image
 	/// and the text of a command is set.
 	/// </summary>
 	public class LabelCommandDesigner : ComponentDesigner{

@@ -42,13 +42,13 @@ namespace DockingFrames.Design {
 			// yet while the editor is made (Mono asks for the types in its constructor); without it
 			// the assembly of t is searched.
 			ITypeDiscoveryService service = Context == null ? null : (ITypeDiscoveryService)GetService( typeof(ITypeDiscoveryService) );
-			ICollection types = service == null ? t.Assembly.GetTypes() : service.GetTypes( t, true );
-
 			// The true argument excludes types from global assembly cache assemblies, so only
 			// project-local and referenced assemblies are searched.
-			foreach( Type f in types ){
-				if( !f.IsAbstract && t.IsAssignableFrom( f ) ){
-					ret.Add( f );
+			ICollection types = service == null ? t.Assembly.GetTypes() : service.GetTypes( t, true );
+
+			foreach( Type type in types ){
+				if( !type.IsAbstract && t.IsAssignableFrom( type ) ){
+					ret.Add( type );
 				}
 			}
 		}
@@ -58,8 +58,6 @@ namespace DockingFrames.Design {
 		/// </summary>
 		/// <returns>all non abstract subtypes of the collection's item type</returns>
 		protected override Type[] CreateNewItemTypes() {
-			// The item type itself appears only if it is concrete and the service returns it; the
-			// editor offers every concrete subtype found.
 			return GetSubTypes( CollectionItemType );
 		}
 	}

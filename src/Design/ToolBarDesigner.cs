@@ -27,9 +27,7 @@ namespace DockingFrames.Design{
 		
 		/// <inheritDoc/>
 		public override void Initialize( IComponent component ){
-			// The cast yields null for a non-ToolBar component, so only ToolBar instances are
-			// expected here.
-			base.Initialize( component as ToolBar );
+			base.Initialize( component );
 			
 			// create the button, adds OnClick-behavior
 			if( _btn == null ){
@@ -51,7 +49,7 @@ namespace DockingFrames.Design{
 			// create selection support, needed to select and deselect the sub-items
 			if( _selsupp == null ){
 				_selsupp = new DesignerSelectionSupport( this );
-				_selsupp.SelectionChanged += new EventHandler( SelectionChanging );
+				_selsupp.SelectionChanged += new EventHandler( UpdateNewItemButton );
 				_selsupp.SelectionChanged += new EventHandler( SelectionChanged );
 			}
 			// create support for behaviors while editing items
@@ -63,7 +61,7 @@ namespace DockingFrames.Design{
 			}
 			
 			ToolBar bar = (ToolBar) component;
-			bar.LocationChanged += new EventHandler( _owner_LocationChanged );
+			bar.LocationChanged += new EventHandler( Bar_LocationChanged );
 			// A toolbar with no Guid gets a fresh one, so each toolbar dropped on the designer
 			// carries a distinct id.
 			if( string.IsNullOrEmpty( bar.Guid ) )
@@ -94,16 +92,14 @@ namespace DockingFrames.Design{
 					_mousectl = null;
 				}
 				
-				// The handler added in Initialize is removed here; a new delegate over the same
-				// method and target compares equal, so removal works.
 				ToolBar bar = (ToolBar)Component;
-				bar.LocationChanged -= new EventHandler( _owner_LocationChanged );
+				bar.LocationChanged -= new EventHandler( Bar_LocationChanged );
 			}
 			base.Dispose( disposing );
 		}
 		
 		/// <summary>
-		/// Invoked each time the NewItem-button is clicked, this method opens the Add-Dialog.
+		/// Invoked each time the NewItem-button is clicked, this method adds a new button.
 		/// </summary>
 		/// <param name="sender">the object that received the event</param>
 		/// <param name="e">additional arguments, can be null</param>
@@ -130,11 +126,10 @@ namespace DockingFrames.Design{
 		/// </summary>
 		/// <param name="sender">the object that received the event</param>
 		/// <param name="e">additional arguments, can be null</param>
-		private void _owner_LocationChanged( object sender, EventArgs e ){
+		private void Bar_LocationChanged( object sender, EventArgs e ){
 			ToolBar bar = (ToolBar) Component;
 			Point preferred = bar.Location;
-			// The preferred location is the bar's centre line across its thickness: a vertical bar
-			// 20 wide at X=100 gives X=110.
+			// The preferred location is the bar's centre line across its thickness.
 			if( bar.Vertical )
 				preferred.X += bar.Width / 2;
 			else
@@ -186,7 +181,7 @@ namespace DockingFrames.Design{
 		/// </summary>
 		/// <param name="sender">the object that received the event</param>
 		/// <param name="e">additional arguments, can be null</param>
-		private void SelectionChanging( object sender, EventArgs e ){
+		private void UpdateNewItemButton( object sender, EventArgs e ){
 			ToolBar bar = (ToolBar) Control;
 			// The button is shown only while the bar itself or one of its items is selected; any
 			// other selection hides it.

@@ -105,9 +105,7 @@ namespace DockingFrames.Design {
 			// Hits are only accepted while the frame itself is selected, and only within its core
 			// rectangle; otherwise clicks pass to the designer.
 			point = Control.PointToClient( point ); 
-			Rectangle test = _owner.ClientRectangle;
-			
-			if( test.Contains( point ) ) {
+			if( _owner.ClientRectangle.Contains( point ) ) {
 				if( SelectedComponent == Control )
 					return _owner.CoreRectangle.Contains( point );
 				return false;
@@ -140,7 +138,7 @@ namespace DockingFrames.Design {
 			using( DesignerTransaction trans = host.CreateTransaction( "TabAdded" ) ) {
 				RaiseComponentChanging( member );
 				UserFramePage newPage = (UserFramePage) host.CreateComponent( typeof( UserFramePage ) );
-				// Captions number from the page count: with 2 pages the new one is "TabPage3".
+				// Captions number from the page count.
 				newPage.Caption = "TabPage" + (_owner.Controls.Count+1);
 				_owner.Controls.Add( newPage );
 				RaiseComponentChanged( member, null, null );
