@@ -415,7 +415,7 @@ namespace DockingFrames {
 		/// <param name="e">The event</param>
 		/// <param name="thisrct">The docking area to be drawn</param>
 		/// <param name="frmrct">The whole frame size</param>
-		protected abstract void OnPaintDockingAreaBackground(System.Windows.Forms.PaintEventArgs e, Rectangle thisrct, Rectangle frmrct);
+		protected abstract void OnPaintDockingAreaBackground(PaintEventArgs e, Rectangle thisrct, Rectangle frmrct);
 
 		/// <summary>
 		/// Draws the frame border
@@ -448,7 +448,7 @@ namespace DockingFrames {
 		/// <param name="rct">The drawing area</param>
 		/// <param name="shaped">Indicates if the frame is shaped</param>
 		/// <param name="vertical">Indicates if the bar is vertical</param>
-		protected abstract void OnDrawToolBarBackground(PaintEventArgs e, System.Drawing.Rectangle rct, bool shaped, bool vertical);
+		protected abstract void OnDrawToolBarBackground(PaintEventArgs e, Rectangle rct, bool shaped, bool vertical);
 
 		/// <summary>
 		/// Draws a user frame background
@@ -470,7 +470,7 @@ namespace DockingFrames {
 		/// <param name="e">The event</param>
 		/// <param name="rct">The drawing area</param>
 		/// <param name="vertical">Indicates if the grip is vertical</param>
-		protected abstract void OnDrawGrip(System.Windows.Forms.PaintEventArgs e, System.Drawing.Rectangle rct, bool vertical);
+		protected abstract void OnDrawGrip(PaintEventArgs e, Rectangle rct, bool vertical);
 
 		/// <summary>
 		/// Draws a button
@@ -488,7 +488,7 @@ namespace DockingFrames {
 		/// <param name="rct">The drawing area</param>
 		/// <param name="state">The state</param>
 		/// <param name="vertical">Indicates if the button is vertical</param>
-		protected abstract void OnDrawMenuBarButton(System.Windows.Forms.PaintEventArgs e, System.Drawing.Rectangle rct, ButtonState state, bool vertical);
+		protected abstract void OnDrawMenuBarButton(PaintEventArgs e, Rectangle rct, ButtonState state, bool vertical);
 
 		/// <summary>
 		/// Draws a standard rectangular separator
@@ -507,7 +507,7 @@ namespace DockingFrames {
 		/// <param name="split">Indicates if the item has both button and drop down button</param>
 		/// <param name="statebtn">The state of the button</param>
 		/// <param name="statedrop">The state of the drop down</param>
-		protected abstract void OnDrawDropDownButton(System.Windows.Forms.PaintEventArgs e, Rectangle bounds, bool vertical, bool split, ButtonState statebtn, ButtonState statedrop);
+		protected abstract void OnDrawDropDownButton(PaintEventArgs e, Rectangle bounds, bool vertical, bool split, ButtonState statebtn, ButtonState statedrop);
 
 		/// <summary>
 		/// Draws an extension button

@@ -371,7 +371,7 @@ namespace DockingFrames
             }
         }
 
-        protected override void OnDrawDropDownButton(PaintEventArgs e, Rectangle bounds, bool vertical, bool split, System.Windows.Forms.ButtonState statebtn, System.Windows.Forms.ButtonState statedrop)
+        protected override void OnDrawDropDownButton(PaintEventArgs e, Rectangle bounds, bool vertical, bool split, ButtonState statebtn, ButtonState statedrop)
         {
             // Flat is tested as a bit, so any state that includes Flat is drawn as a tab with no
             // split parts.
@@ -516,7 +516,7 @@ namespace DockingFrames
             }
         }
 
-        protected override void OnDrawMenuBackground(System.Windows.Forms.PaintEventArgs e, System.Drawing.Rectangle bounds, System.Drawing.Rectangle ownerbounds)
+        protected override void OnDrawMenuBackground(PaintEventArgs e, Rectangle bounds, Rectangle ownerbounds)
         {
             e.Graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
@@ -531,16 +531,16 @@ namespace DockingFrames
                 // the inside of the border without its corner pixels. Where it overlaps the same
                 // shape built from the owner's bounds, it is filled with the background again,
                 // which wipes out the border along the shared edge.
-                Region r = new System.Drawing.Region(Rectangle.Inflate(bounds, -1, 0));
-                r.Union(Rectangle.Inflate(bounds, 0, -1));
-                Region r2 = new System.Drawing.Region(Rectangle.Inflate(ownerbounds, -1, 0));
-                r2.Union(Rectangle.Inflate(ownerbounds, 0, -1));
+                Region inside = new Region(Rectangle.Inflate(bounds, -1, 0));
+                inside.Union(Rectangle.Inflate(bounds, 0, -1));
+                Region ownerinside = new Region(Rectangle.Inflate(ownerbounds, -1, 0));
+                ownerinside.Union(Rectangle.Inflate(ownerbounds, 0, -1));
 
-                r.Intersect(r2);
+                inside.Intersect(ownerinside);
 
-                e.Graphics.FillRegion(brush, r);
-                r.Dispose();
-                r2.Dispose();
+                e.Graphics.FillRegion(brush, inside);
+                inside.Dispose();
+                ownerinside.Dispose();
             }
 
             // The 23-pixel band on the left matches the one in OnDrawCommandBox, and the menu
@@ -555,7 +555,7 @@ namespace DockingFrames
             }
         }
 
-        protected override void OnDrawMenuItem(System.Windows.Forms.PaintEventArgs e, System.Drawing.Rectangle bounds, System.Windows.Forms.ButtonState state)
+        protected override void OnDrawMenuItem(PaintEventArgs e, Rectangle bounds, ButtonState state)
         {
             if (state == ButtonState.Normal)
                 return;
@@ -576,7 +576,7 @@ namespace DockingFrames
             }
         }
 
-        protected override void OnDrawMenuGroupItem(System.Windows.Forms.PaintEventArgs e, System.Drawing.Rectangle bounds, System.Windows.Forms.ButtonState drop, bool split)
+        protected override void OnDrawMenuGroupItem(PaintEventArgs e, Rectangle bounds, ButtonState drop, bool split)
         {
             // The right-pointing submenu arrow is drawn in every state, including Normal, where
             // the item itself paints nothing.

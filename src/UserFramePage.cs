@@ -115,7 +115,7 @@ namespace DockingFrames{
 			get{ return Owner != null && Owner.SelectedPage == this; }
 		}
 
-		public System.Drawing.Point Location {
+		public Point Location {
 			get {
 				return base.Location;
 			}
@@ -131,7 +131,7 @@ namespace DockingFrames{
 			set{ base.Dock = DockStyle.None; }
 		}
 
-		public System.Drawing.Size Size {
+		public Size Size {
 			get {
 				return base.Size;
 			}
