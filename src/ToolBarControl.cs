@@ -164,7 +164,7 @@ namespace DockingFrames{
 		/// </summary>
 		/// <param name="newbounds">The new bounds</param>
 		/// <returns>true if <see cref="Bounds"/> changed</returns>
-		protected virtual Boolean SetBoundsCore( Rectangle newbounds ){
+		protected virtual bool SetBoundsCore( Rectangle newbounds ){
 			// Negative sizes are clamped to zero before the equality check.
 			newbounds.Width = Math.Max( newbounds.Width, 0 );
 			newbounds.Height = Math.Max( newbounds.Height, 0 );
@@ -337,7 +337,7 @@ namespace DockingFrames{
 		/// </summary>
 		/// <returns>to Serialize size?</returns>
 		[EditorBrowsable( EditorBrowsableState.Never )]
-	    public virtual Boolean ShouldSerializeSize(){
+	    public virtual bool ShouldSerializeSize(){
 		    return Size != DEFAULTSIZE;
 		}
 

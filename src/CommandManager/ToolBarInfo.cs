@@ -65,7 +65,7 @@ namespace DockingFrames.CommandManager
         /// Name of the info.
         /// </summary>
         [DefaultValue("ToolBarInfo")]
-        public String Name
+        public string Name
         {
             get{ return _name; }
             set{ _name = value; }
